@@ -1,0 +1,10 @@
+namespace Enterprise.Common.ActiveDirectory
+{
+	public sealed class LdapDcResolverWithConfiguredDc : LdapDcResolverWithDcInjection
+	{
+		public LdapDcResolverWithConfiguredDc(string domainController)
+			: base(domainController)
+		{
+		}
+	}
+}

@@ -1,0 +1,25 @@
+using System.Security.Principal;
+using System.ServiceModel;
+
+namespace Enterprise.Common
+{
+	public static class UserLoginExtractor
+	{
+		/// <summary>
+		/// Извлекает Windows-логин клиента на стороне WCF
+		/// </summary>
+		public static string GetWcfUserLogin()
+		{
+			var userLogin = ServiceSecurityContext.Current?.WindowsIdentity.Name ?? string.Empty;
+			return userLogin;
+		}
+
+		/// <summary>
+		/// Получает Windows-логин на стороне, где сия функция вызвана
+		/// </summary>
+		public static string GetCurrentWindowsIdentityLogin()
+		{
+			return WindowsIdentity.GetCurrent().Name;
+		}
+	}
+}
