@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Text;
-using Enterprise.Common.Disposing;
 using Enterprise.Common.Helpers;
 
 namespace Enterprise.Common

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Spring.Core.IO;
 
 namespace Enterprise.Common.Utilities
 {

@@ -1,0 +1,30 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace Enterprise.Common.Ui
+{
+    public static class WindowFindHelper
+    {
+        /// <summary>
+        /// A <see cref="NativeWindow"/> on the main window of a running process with the given name and window title, or null.
+        /// The caller releases its handle.
+        /// </summary>
+        public static NativeWindow Find(string processName, string windowTitle)
+        {
+            var windowHandle = Process.GetProcessesByName(processName)
+                .Select(process => process.MainWindowTitle == windowTitle ? process.MainWindowHandle : IntPtr.Zero)
+                .FirstOrDefault(handle => handle != IntPtr.Zero);
+
+            if (windowHandle == IntPtr.Zero)
+            {
+                return null;
+            }
+
+            var window = new NativeWindow();
+            window.AssignHandle(windowHandle);
+            return window;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Enterprise.Common.Utilities
+{
+    public interface IPathResolver
+    {
+        String Resolve(String path);
+    }
+}

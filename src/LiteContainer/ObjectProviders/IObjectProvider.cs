@@ -1,0 +1,7 @@
+namespace Enterprise.Common.LiteContainer.ObjectProviders
+{
+	public interface IObjectProvider
+	{
+		object GetObject();
+	}
+}

@@ -1,0 +1,8 @@
+namespace Enterprise.Common.Logging.Reactive
+{
+    public interface IReactiveEventPublisher<in T>
+        where T : struct
+    {
+        void Publish(T eventType, object eventObject);
+    }
+}
