@@ -25,7 +25,7 @@ namespace Enterprise.Common.Tests.Core
         [Fact]
         public void TempFoldersManager_CreatesMarkedFolderAndCleansOldOnes()
         {
-            var jobs = new ManualDelayedJobExecuter();
+            var jobs = new NoJobsExpected();
             var oldFolder = Directory.CreateDirectory(Path.Combine(_baseFolder, "old")).FullName;
             File.WriteAllText(Path.Combine(oldFolder, "file.tmp"), "x");
             File.WriteAllText(oldFolder + ".inuse", "");
@@ -44,7 +44,6 @@ namespace Enterprise.Common.Tests.Core
                     Assert.NotEqual(inUse.TempFolderPath, second.TempFolderPath);
                 }
             }
-            Assert.Empty(jobs.Pending);
         }
 
         [Fact]
@@ -150,34 +149,11 @@ namespace Enterprise.Common.Tests.Core
             }
         }
 
-        internal sealed class ManualDelayedJobExecuter : IDelayedJobExecuter
+        /// <summary>An executer for managers that must not schedule anything.</summary>
+        private sealed class NoJobsExpected : IDelayedJobExecuter
         {
-            public readonly List<(TimeSpan Delay, Action Action, Cancellable Job)> Pending = new List<(TimeSpan, Action, Cancellable)>();
-
-            public ICancelableDelayedJob AddDelayedJob(TimeSpan delay, Action action)
-            {
-                var job = new Cancellable(this);
-                Pending.Add((delay, action, job));
-                return job;
-            }
-
-            public void RunPending()
-            {
-                var due = Pending.ToList();
-                Pending.Clear();
-                due.ForEach(job => job.Action());
-            }
-
-            public void Dispose()
-            {
-            }
-
-            internal sealed class Cancellable : ICancelableDelayedJob
-            {
-                private readonly ManualDelayedJobExecuter _owner;
-                public Cancellable(ManualDelayedJobExecuter owner) => _owner = owner;
-                public void Cancel() => _owner.Pending.RemoveAll(job => job.Job == this);
-            }
+            public ICancelableDelayedJob AddDelayedJob(TimeSpan delay, Action action) => throw new InvalidOperationException("No job expected.");
+            public void Dispose() { }
         }
     }
 }
