@@ -1,6 +1,5 @@
 using System.Reflection;
 using Enterprise.Common.Aop;
-using Enterprise.Common.Aop.Implementation;
 using Enterprise.Common.Services;
 
 namespace Enterprise.Common.Logging.ExecutionContext

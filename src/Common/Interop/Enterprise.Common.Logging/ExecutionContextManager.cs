@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Remoting.Messaging;
 using Enterprise.Common.Aop;
-using Enterprise.Common.Aop.Helpers;
 using Enterprise.Common.Services;
 
 namespace Enterprise.Common.Logging.ExecutionContext

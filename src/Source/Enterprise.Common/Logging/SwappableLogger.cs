@@ -1,7 +1,6 @@
 #region Using Directives
 
 using System;
-using Enterprise.Common.Interop.ComClients;
 using Enterprise.Common.Patterns;
 using Enterprise.Common.Threading;
 

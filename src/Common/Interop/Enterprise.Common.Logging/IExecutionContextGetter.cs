@@ -1,0 +1,9 @@
+namespace Enterprise.Common.Logging.ExecutionContext
+{
+    public interface IExecutionContextGetter
+    {
+        bool IsCurrentExecutionContextDefined { get; }
+
+        string GetCurrentExecutionContext();
+    }
+}

@@ -1,0 +1,6 @@
+namespace Enterprise.Common.Logging.ExecutionContext
+{
+    public interface IExecutionContextManager : IExecutionContextGetter, IExecutionContextSetter
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Enterprise.Common.Logging.ExecutionContext
+{
+    public interface IExecutionContextNameGenerator
+    {
+        string GenerateContextName();
+    }
+}

@@ -1,0 +1,9 @@
+namespace Enterprise.Common.Logging.ExecutionContext
+{
+    public interface IExecutionContextSetter
+    {
+        void SetExecutionContext(string executionContext);
+
+        void ClearExecutionContext();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Enterprise.Common.Interop.Interfaces
+{
+	public interface IInteropLogger
+	{
+		void Write(EventSeverity severity, string eventMessage);
+	}
+}

@@ -1,0 +1,7 @@
+namespace Enterprise.Common.Logging
+{
+    public enum SupportInformationEvent
+    {
+        SupportInformation
+    }
+}
