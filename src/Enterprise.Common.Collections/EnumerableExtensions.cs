@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Text;
 
 namespace Enterprise.Common.Collections
 {
@@ -8,6 +9,29 @@ namespace Enterprise.Common.Collections
 		public static string JoinToString<T>(this IEnumerable<T> items, string separator)
 		{
 			return string.Join(separator, items);
+		}
+
+		/// <summary>
+		/// Joins the items; a result longer than <paramref name="maxLength"/> is cut there and ends with "...".
+		/// </summary>
+		public static string JoinToString<T>(this IEnumerable<T> items, string separator, int maxLength)
+		{
+			var builder = new StringBuilder();
+			foreach (var item in items)
+			{
+				if (builder.Length > 0)
+				{
+					builder.Append(separator);
+				}
+
+				builder.Append(item);
+				if (builder.Length > maxLength)
+				{
+					return builder.ToString(0, maxLength) + "...";
+				}
+			}
+
+			return builder.ToString();
 		}
 
 		public static string JoinToString<T>(this IEnumerable<T> items, char separator)

@@ -2,6 +2,11 @@ namespace Enterprise.Common
 {
 	public static class Functions
 	{
+		public static bool GetFalse()
+		{
+			return false;
+		}
+
 		public static bool GetTrue<T>(T value)
 		{
 			return true;
