@@ -1,9 +1,12 @@
-namespace Enterprise.Common.Logging.ExecutionContext
+namespace Enterprise.Common.Services
 {
-    public interface IExecutionContextGetter
-    {
-        bool IsCurrentExecutionContextDefined { get; }
+	/// <summary>
+	/// Reads the execution context (a name of the logical operation) the current call runs in.
+	/// </summary>
+	public interface IExecutionContextGetter
+	{
+		bool IsCurrentExecutionContextDefined { get; }
 
-        string GetCurrentExecutionContext();
-    }
+		string GetCurrentExecutionContext();
+	}
 }
