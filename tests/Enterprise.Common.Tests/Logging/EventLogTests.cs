@@ -1,0 +1,61 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Enterprise.Common.Logging;
+using Xunit;
+
+namespace Enterprise.Common.Tests.Logging
+{
+    public class EventLogTests
+    {
+        static EventLogTests()
+        {
+            // Mono writes event log entries to files of this folder.
+            var folder = Path.Combine(Path.GetTempPath(), "Enterprise.Common.Tests.EventLog");
+            Directory.CreateDirectory(folder);
+            Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", "local:" + folder);
+        }
+
+        private static string NewName() => "T" + Guid.NewGuid().ToString("N").Substring(0, 12);
+
+        private static EventLogEntry[] ReadEntries(string logName)
+        {
+            using (var eventLog = new EventLog(logName))
+                return eventLog.Entries.Cast<EventLogEntry>().ToArray();
+        }
+
+        [Fact]
+        public void WriteMessage_CropsLongMessages_AndMapsTheSeverity()
+        {
+            string logName = NewName(), source = NewName();
+            EventLog.CreateEventSource(source, logName);
+
+            using (var eventLog = new EventLog(logName) { Source = source })
+            {
+                eventLog.WriteMessage(new string('x', 40000), EventSeverity.Critical);
+                eventLog.WriteMessage("verbose", EventSeverity.Verbose, 2, 7);
+            }
+
+            var entries = ReadEntries(logName);
+            Assert.Equal(30000, entries[0].Message.Length);
+            Assert.Equal(EventLogEntryType.Error, entries[0].EntryType);
+            Assert.Equal(EventLogEntryType.Information, entries[1].EntryType);
+            Assert.Equal(EventLogEntryType.Warning, EventSeverity.Warning.ToEventLogEntryType());
+        }
+
+        [Fact]
+        public void StartupEmergencyLogger_SkipsVerbose_AndWritesTheRestToTheEventLog()
+        {
+            var logName = NewName();
+            var logger = StartupEmergencyLogger.CreateDefault(NewName(), logName);
+            logger.Write(EventSeverity.Verbose, "skipped");
+            logger.Write(EventSeverity.Warning, "written");
+            logger.Dispose();
+
+            var entry = Assert.Single(ReadEntries(logName));
+            Assert.Equal("Kernel" + Environment.NewLine + "written", entry.Message);
+            Assert.Equal(EventLogEntryType.Warning, entry.EntryType);
+        }
+    }
+}
