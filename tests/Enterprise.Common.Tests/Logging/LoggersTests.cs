@@ -16,15 +16,6 @@ namespace Enterprise.Common.Tests.Logging
         }
 
         [Fact]
-        public void SupportInformationLogger_WritesSupportInformationEvents()
-        {
-            var log = new RecordingComponentLogger<SupportInformationEvent>();
-            new SupportInformationLogger(log).Log("info");
-
-            Assert.Equal(new[] { "SupportInformation: info" }, log.Lines);
-        }
-
-        [Fact]
         public void SwappableLogger_WritesToFallback_ThenToFullblown_AndBackWhenItIsDisposed()
         {
             var fallback = new RecordingLogger();

@@ -19,6 +19,8 @@ namespace Enterprise.Common.Tests.Logging
             Started
         }
 
+        private const string Started = "SupportInformation: Reactive event TestEvent::Started; message: ";
+
         public sealed class Payload
         {
             private Payload()
@@ -79,10 +81,10 @@ namespace Enterprise.Common.Tests.Logging
 
             Assert.Equal(new[]
             {
-                "SupportInformation: Reactive event TestEvent::Started; message: limited0",
-                "SupportInformation: Reactive event TestEvent::Started; message: limited1",
-                "SupportInformation: Reactive event TestEvent::Started; message: unlimited",
-                "SupportInformation: Reactive event TestEvent::Started; message: after; 2 events were skipped"
+                Started + "limited0",
+                Started + "limited1",
+                Started + "unlimited",
+                Started + "after; 2 events were skipped"
             }, log.Lines);
         }
 
@@ -102,16 +104,7 @@ namespace Enterprise.Common.Tests.Logging
         }
 
         [Fact]
-        public void AlwaysLoggingProductLogger_LogsLimitedEvents()
-        {
-            var log = new RecordingComponentLogger<SupportInformationEvent>();
-            new AlwaysLoggingReactiveEventsProductLogger(new SupportInformationLogger(log)).LogReactiveEvent(TestEvent.Started, "m");
-
-            Assert.Equal(new[] { "SupportInformation: Reactive event TestEvent::Started; message: m" }, log.Lines);
-        }
-
-        [Fact]
-        public void UntypedComponentLogger_WritesBothFormsToBothLoggers()
+        public void UntypedComponentLogger_WritesBothFormsToBothLoggers_ThroughAlwaysLoggingProductLogger()
         {
             var productLog = new RecordingComponentLogger<SupportInformationEvent>();
             var testsLog = new RecordingComponentLogger<TestEvent>();
@@ -124,7 +117,7 @@ namespace Enterprise.Common.Tests.Logging
             Assert.Equal(new[] { "Started: typed", "Warning: untyped" }, testsLog.Lines);
             Assert.Equal(new[]
             {
-                "SupportInformation: Reactive event TestEvent::Started; message: typed",
+                Started + "typed",
                 "SupportInformation: Reactive event EventSeverity::Warning; message: untyped"
             }, productLog.Lines);
         }
