@@ -104,7 +104,7 @@ namespace Enterprise.Common.Tests.Core
             var message = Assert.Single(logger.Messages);
             Assert.Contains("String:inner" + Environment.NewLine + "Int32:outer", message);
             Assert.Contains("cannot create", message);
-            Assert.Equal(Logging.EventSeverity.Error, logger.Severities[0]);
+            Assert.Equal(Enterprise.Common.Logging.EventSeverity.Error, logger.Severities[0]);
 
             var working = new LoggingObjectProvider(new PrototypeObjectProvider(() => "ok"), new ObjectProviderDescriptor("w", typeof(string)), logger);
             Assert.Equal("ok", working.GetObject());
