@@ -1,0 +1,10 @@
+namespace Enterprise.Common.XmlSerialization
+{
+    /// <summary>
+    /// Writes objects as XML text.
+    /// </summary>
+    public interface IXmlSerializer
+    {
+        string Serialize<T>(T value);
+    }
+}
