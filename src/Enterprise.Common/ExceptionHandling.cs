@@ -43,6 +43,21 @@ namespace Enterprise.Common
 			}
 		}
 
+		/// <summary>
+		/// Returns the function's result; any exception but a critical one goes to the handler, whose result is returned instead.
+		/// </summary>
+		public static T CriticalExceptionSafeHandle<T>(Func<T> function, Func<Exception, T> onException)
+		{
+			try
+			{
+				return function();
+			}
+			catch (Exception exception) when (!exception.IsCriticalException())
+			{
+				return onException(exception);
+			}
+		}
+
 		public static string ConvertToString(Exception exception)
 		{
 			return exception.ToString();
