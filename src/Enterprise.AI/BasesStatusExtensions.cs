@@ -10,7 +10,7 @@ namespace Enterprise.Common.Licensing
     {
         public static DateTime? GetIssueDateOrNull(this IBasesStatus basesStatus, IComponentLogger logger)
         {
-            return Enterprise.ExceptionHandling.CriticalExceptionSafeHandle(() => new DateTime?(basesStatus.GetIssueDate()), exception =>
+            return ExceptionHandling.CriticalExceptionSafeHandle(() => new DateTime?(basesStatus.GetIssueDate()), exception =>
             {
                 logger.WriteException(exception);
 
@@ -20,7 +20,7 @@ namespace Enterprise.Common.Licensing
 
         public static IEnumerable<string> GetBlackListFileNamesOrEmpty(this IBasesStatus basesStatus, IComponentLogger logger)
         {
-            return Enterprise.ExceptionHandling.CriticalExceptionSafeHandle(basesStatus.GetBlackListFileNames, exception =>
+            return ExceptionHandling.CriticalExceptionSafeHandle(basesStatus.GetBlackListFileNames, exception =>
             {
                 logger.WriteException(exception);
 
