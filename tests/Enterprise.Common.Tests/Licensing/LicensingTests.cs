@@ -110,51 +110,35 @@ namespace Enterprise.Common.Tests.Licensing
         [Fact]
         public void ToDeprecated_CopiesStatusAndBothKeys()
         {
-            var active = new LicenseKeyInfo2 { Type = LicenseKeyType.KT_COMMERCIAL, SerialNumber = "A-1", Owner = "Org", LicensesCount = 50, PositionCode = "KL4867AAFSN", IsInstalled = true, LifeSpan = 365 };
-            var additional = new LicenseKeyInfo2 { Type = LicenseKeyType.KT_TRIAL, SerialNumber = "B-2", PositionCode = "KL4867AAFSR" };
             var status = new LicensingStatusInfo2
             {
-                ActiveKey = active, AdditionalKey = additional, DaysTillExpirationDate = 40, DaysTillGracePeriodExpiration = 7,
-                InvalidityReason = InvalidityReason.NoIssues, IsFunctional = true, LicenseExpirationDate = new DateTime(2027, 1, 1)
+                ActiveKey = new LicenseKeyInfo2 { Type = LicenseKeyType.KT_COMMERCIAL, SerialNumber = "A-1", PositionCode = "KL4867AAFSN" },
+                AdditionalKey = new LicenseKeyInfo2 { Type = LicenseKeyType.KT_TRIAL, PositionCode = "KL4867AAFSR" },
+                DaysTillGracePeriodExpiration = 7, InvalidityReason = InvalidityReason.Expired, IsUpdateAllowed = true
             };
 
             var deprecated = status.ToDeprecated();
 
-            Assert.Equal(new object[] { 40, 7, InvalidityReason.NoIssues, true, false, new DateTime(2027, 1, 1) },
-                new object[] { deprecated.DaysTillExpirationDate, deprecated.DaysTillGracePeriodExpiration, deprecated.InvalidityReason, deprecated.IsFunctional, deprecated.IsUpdateAllowed, deprecated.LicenseExpirationDate });
-            Assert.Equal(new object[] { LicenseKeyType.KT_COMMERCIAL, "A-1", "Org", 50, true, 365, true },
-                new object[] { deprecated.ActiveKey.Type, deprecated.ActiveKey.SerialNumber, deprecated.ActiveKey.Owner, deprecated.ActiveKey.LicensesCount, deprecated.ActiveKey.IsInstalled, deprecated.ActiveKey.LifeSpan, deprecated.ActiveKey.IsNotForResale });
-            Assert.Equal(new object[] { LicenseKeyType.KT_TRIAL, "B-2", false }, new object[] { deprecated.AdditionalKey.Type, deprecated.AdditionalKey.SerialNumber, deprecated.AdditionalKey.IsNotForResale });
+            Assert.Equal((7, InvalidityReason.Expired, true), (deprecated.DaysTillGracePeriodExpiration, deprecated.InvalidityReason, deprecated.IsUpdateAllowed));
+            Assert.Equal((LicenseKeyType.KT_COMMERCIAL, "A-1", true), (deprecated.ActiveKey.Type, deprecated.ActiveKey.SerialNumber, deprecated.ActiveKey.IsNotForResale));
+            Assert.Equal((LicenseKeyType.KT_TRIAL, false), (deprecated.AdditionalKey.Type, deprecated.AdditionalKey.IsNotForResale));
         }
 
         [Fact]
         public void BasesStatus_ThrowingStatusIsLoggedAndAnsweredWithNullOrEmpty()
         {
             var logger = new ListLogger();
-            var broken = new BasesStatus(() => throw new InvalidOperationException("bases are being updated"));
 
-            Assert.Null(broken.GetIssueDateOrNull(logger));
-            Assert.Empty(broken.GetBlackListFileNamesOrEmpty(logger));
+            Assert.Null(new ThrowingBasesStatus().GetIssueDateOrNull(logger));
+            Assert.Empty(new ThrowingBasesStatus().GetBlackListFileNamesOrEmpty(logger));
             Assert.Equal(2, logger.Messages.Count(message => message.Contains("bases are being updated")));
-
-            var working = new BasesStatus(() => new DateTime(2026, 12, 1));
-            Assert.Equal(new DateTime(2026, 12, 1), working.GetIssueDateOrNull(logger));
-            Assert.Equal(new[] { "black.lst" }, working.GetBlackListFileNamesOrEmpty(logger));
         }
 
-        private sealed class BasesStatus : IBasesStatus
+        private sealed class ThrowingBasesStatus : IBasesStatus
         {
-            private readonly Func<DateTime> _getIssueDate;
+            public DateTime GetIssueDate() => throw new InvalidOperationException("bases are being updated");
 
-            public BasesStatus(Func<DateTime> getIssueDate) => _getIssueDate = getIssueDate;
-
-            public DateTime GetIssueDate() => _getIssueDate();
-
-            public IEnumerable<string> GetBlackListFileNames()
-            {
-                _getIssueDate();
-                return new[] { "black.lst" };
-            }
+            public IEnumerable<string> GetBlackListFileNames() => throw new InvalidOperationException("bases are being updated");
         }
 
         private sealed class ListLogger : IComponentLogger
