@@ -4,7 +4,7 @@ using System.Linq;
 using Enterprise.AI.Interfaces;
 using Enterprise.Common.Licensing;
 using Enterprise.Common.Localizing;
-using Enterprise.Common.Logging;
+using Enterprise.Common.Tests.Core;
 using Enterprise.Common.Tests.Localizing;
 using Enterprise.Eka.Interfaces.Licensing;
 using Xunit;
@@ -139,13 +139,6 @@ namespace Enterprise.Common.Tests.Licensing
             public DateTime GetIssueDate() => throw new InvalidOperationException("bases are being updated");
 
             public IEnumerable<string> GetBlackListFileNames() => throw new InvalidOperationException("bases are being updated");
-        }
-
-        private sealed class ListLogger : IComponentLogger
-        {
-            public List<string> Messages { get; } = new List<string>();
-
-            public void Write(EventSeverity severity, string eventMessage) => Messages.Add(eventMessage);
         }
     }
 }
