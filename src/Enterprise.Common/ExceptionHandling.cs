@@ -43,7 +43,7 @@ namespace Enterprise.Common
 			}
 		}
 
-		public static string ConvertToString(Exception exception)
+		public static string ConvertToString(this Exception exception)
 		{
 			return exception.ToString();
 		}
