@@ -1,0 +1,7 @@
+namespace Enterprise.Common.ActiveDirectory
+{
+	public enum ActiveDirectoryLoggerEventType
+	{
+		ProcessingError
+	}
+}
