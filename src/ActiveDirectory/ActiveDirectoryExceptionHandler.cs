@@ -11,12 +11,12 @@ namespace Enterprise.Common.ActiveDirectory
 		/// <summary>
 		/// 0x80072030, LDAP_NO_SUCH_OBJECT: "There is no such object on the server."
 		/// </summary>
-		public const int ObjectNotFoundErrorCode = unchecked((int)0x80072030);
+		private const int ObjectNotFoundErrorCode = unchecked((int)0x80072030);
 
 		/// <summary>
 		/// 0x8007203A, LDAP_SERVER_DOWN: "The server is not operational."
 		/// </summary>
-		public const int ServerIsNotOperationalErrorCode = unchecked((int)0x8007203A);
+		private const int ServerIsNotOperationalErrorCode = unchecked((int)0x8007203A);
 
 		public static bool ContainsObjectNotFoundInAdErrorCode(Exception exception)
 		{

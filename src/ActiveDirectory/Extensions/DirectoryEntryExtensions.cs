@@ -1,11 +1,17 @@
-using System.DirectoryServices.ActiveDirectory;
+using System;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 
 namespace Enterprise.Common.ActiveDirectory
 {
 	public static class DirectoryEntryExtensions
 	{
+		/// <summary>
+		/// 0x8000500D, E_ADS_PROPERTY_NOT_FOUND: "The directory property cannot be found in the cache."
+		/// </summary>
+		private const int PropertyNotFoundErrorCode = unchecked((int)0x8000500D);
+
 		private static readonly Regex DistinguishedNameSeparator = new Regex(@"(?<!\\),", RegexOptions.Compiled);
 
 		/// <summary>
@@ -18,7 +24,7 @@ namespace Enterprise.Common.ActiveDirectory
 			var domain = DistinguishedNameSeparator
 				.Split(directoryEntry.GetMandatoryPropertyValue("distinguishedName").GetString())
 				.Select(part => part.Trim())
-				.Where(part => part.StartsWith("DC=", System.StringComparison.OrdinalIgnoreCase))
+				.Where(part => part.StartsWith("DC=", StringComparison.OrdinalIgnoreCase))
 				.Select(part => part.Substring("DC=".Length))
 				.ToArray();
 
@@ -26,14 +32,14 @@ namespace Enterprise.Common.ActiveDirectory
 		}
 
 		/// <summary>
-		/// The value of the attribute; an <see cref="ActiveDirectoryOperationException"/> when the entry has none.
+		/// The value of the attribute; a <see cref="COMException"/> with E_ADS_PROPERTY_NOT_FOUND when the entry has none, as ADSI gives.
 		/// </summary>
 		public static AdPropertyValue GetMandatoryPropertyValue(this IDirectoryEntry directoryEntry, string propertyName)
 		{
 			var value = directoryEntry.Properties.Contains(propertyName) ? directoryEntry.Properties[propertyName].Value : null;
 			if (value == null)
 			{
-				throw new ActiveDirectoryOperationException($"Directory entry has no value of the mandatory attribute '{propertyName}'.");
+				throw new COMException($"The directory property '{propertyName}' cannot be found in the cache.", PropertyNotFoundErrorCode);
 			}
 
 			return value;
