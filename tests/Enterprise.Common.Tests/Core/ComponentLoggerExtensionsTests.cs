@@ -61,28 +61,27 @@ namespace Enterprise.Common.Tests.Core
         [Fact]
         public void WriteMethods_WriteTheirSeverityAndTypedEvents()
         {
-            var logger = new TypedListLogger();
+            var typedLogger = new TypedListLogger();
+            var logger = typedLogger.Untyped;
 
             logger.WriteError(1);
             logger.WriteWarning("w");
             logger.WriteInformation(null);
             logger.WriteVerbose("v");
             logger.Write(EventSeverity.Critical, (object)"c");
-            logger.Write(DayOfWeek.Monday);
-            logger.WriteWithProcessIdPrefix(42, DayOfWeek.Friday);
+            typedLogger.Write(DayOfWeek.Monday);
+            typedLogger.WriteWithProcessIdPrefix(42, DayOfWeek.Friday);
 
             Assert.Equal(new[] { EventSeverity.Error, EventSeverity.Warning, EventSeverity.Information, EventSeverity.Verbose, EventSeverity.Critical }, logger.Severities.ToArray());
             Assert.Equal(new[] { "1", "w", "", "v", "c" }, logger.Messages.ToArray());
-            Assert.Equal(new[] { ":Monday", "PID=42 Friday:Friday" }, logger.Events.ToArray());
+            Assert.Equal(new[] { ":Monday", "PID=42 Friday:Friday" }, typedLogger.Events.ToArray());
         }
 
         private sealed class TypedListLogger : IComponentLogger<DayOfWeek>
         {
-            private readonly ListLogger _untyped = new ListLogger();
+            public readonly ListLogger Untyped = new ListLogger();
             public readonly System.Collections.Generic.List<string> Events = new System.Collections.Generic.List<string>();
-            public System.Collections.Generic.List<EventSeverity> Severities => _untyped.Severities;
-            public System.Collections.Generic.List<string> Messages => _untyped.Messages;
-            public void Write(EventSeverity severity, string eventMessage) => _untyped.Write(severity, eventMessage);
+            public void Write(EventSeverity severity, string eventMessage) => Untyped.Write(severity, eventMessage);
             public void Write(string eventMessage, DayOfWeek eventType) => Events.Add(eventMessage + ":" + eventType);
         }
     }

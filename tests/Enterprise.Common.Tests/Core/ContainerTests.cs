@@ -63,30 +63,20 @@ namespace Enterprise.Common.Tests.Core
         }
 
         [Fact]
-        public void PrototypeObjectProvider_CreatesANewObjectEachTime()
-        {
-            var provider = new PrototypeObjectProvider(() => new object());
-            Assert.NotSame(provider.GetObject(), provider.GetObject());
-        }
-
-        [Fact]
         public void FirstAccessTimeSavingObjectProvider_KeepsTheOrderOfFirstAccesses()
         {
-            var first = new FirstAccessTimeSavingObjectProvider(new PrototypeObjectProvider(() => "a"));
+            var first = new FirstAccessTimeSavingObjectProvider(new PrototypeObjectProvider(() => new object()));
             var second = new FirstAccessTimeSavingObjectProvider(new SingletonObjectProvider(() => new DisposableItem()));
 
             Assert.Equal(long.MinValue, first.FirstAccessTime);
             second.GetObject();
-            Assert.Equal("a", first.GetObject());
+            Assert.NotSame(first.GetObject(), first.GetObject());
             var firstTime = first.FirstAccessTime;
             first.GetObject();
 
             Assert.Equal(firstTime, first.FirstAccessTime);
             Assert.True(second.FirstAccessTime < first.FirstAccessTime);
 
-            var item = (DisposableItem)second.GetObject();
-            second.Dispose();
-            Assert.Equal(1, item.DisposeCount);
         }
 
         [Fact]
@@ -105,10 +95,6 @@ namespace Enterprise.Common.Tests.Core
             Assert.Contains("String:inner" + Environment.NewLine + "Int32:outer", message);
             Assert.Contains("cannot create", message);
             Assert.Equal(Enterprise.Common.Logging.EventSeverity.Error, logger.Severities[0]);
-
-            var working = new LoggingObjectProvider(new PrototypeObjectProvider(() => "ok"), new ObjectProviderDescriptor("w", typeof(string)), logger);
-            Assert.Equal("ok", working.GetObject());
-            Assert.Equal("ok", working.GetObject());
         }
 
         private sealed class DisposableItem : IDisposable

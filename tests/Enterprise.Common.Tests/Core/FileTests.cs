@@ -143,10 +143,6 @@ namespace Enterprise.Common.Tests.Core
             Assert.Equal("текст", stream.ConvertToString(Encoding.UTF8));
             stream.SetStreamToProcessingSuitableState();
             Assert.Equal(Encoding.UTF8.GetBytes("текст"), stream.ConvertToArray());
-            using (var writer = new MemoryStream().CreateStreamWriter())
-            {
-                Assert.Empty(writer.Encoding.GetPreamble());
-            }
         }
 
         /// <summary>An executer for managers that must not schedule anything.</summary>

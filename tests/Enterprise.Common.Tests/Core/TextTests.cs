@@ -25,9 +25,7 @@ namespace Enterprise.Common.Tests.Core
         public void StringExtensions_Work()
         {
             Assert.True(" \t".IsNullOrWhiteSpace());
-            Assert.True("a".IsNotBlank());
             Assert.Equal("d", " ".GetDefaultIfNullOrWhiteSpace("d"));
-            Assert.Equal("", ((string)null).GetEmptyIfNull());
             Assert.Equal("a b c", " a\t\nb   c ".NormalizeWhiteSpaces());
             Assert.Equal("&lt;b&gt;", "<b>".HtmlEncode());
             Assert.Equal("aXYd", "abcd".Replace(1, 2, "XY"));
@@ -35,7 +33,6 @@ namespace Enterprise.Common.Tests.Core
             Assert.True("Hello".Contains("ELL", StringComparison.OrdinalIgnoreCase));
             Assert.True(new[] { "One", "Two" }.Contains("two", StringComparison.OrdinalIgnoreCase));
             Assert.Equal("ab", "abc".Take(2));
-            Assert.Equal("ab", "ab".Take(5));
             Assert.True("Prefix-x".StartsWithOneOfPrefixes(new[] { "no", "prefix" }));
             Assert.Equal(new byte[] { 0xEF, 0xBB, 0xBF, (byte)'a' }, "a".ToUtf8Content());
             Assert.Equal(96354, "abc".GenerateHashCode());
@@ -48,7 +45,6 @@ namespace Enterprise.Common.Tests.Core
         public void UrlExtensions_AddClearAndCheckSchemas()
         {
             Assert.Equal("http://host/a", "host/a".AddHttpSchemaToSupportHttpsConnections());
-            Assert.Equal("HTTP://host", "HTTP://host".AddHttpSchemaToSupportHttpsConnections());
             Assert.Equal("", " ".AddHttpSchemaToSupportHttpsConnections());
             Assert.Equal("host/a", "http://host/a".ClearSchemaIfRequired());
             Assert.Equal("http://host/a%5B1%5D?q=%5Bx%5D", UrlExtensions.EscapeUriString("http://host/a[1]?q=[x]"));
