@@ -28,5 +28,27 @@ namespace Enterprise.Common.Threading.SynchronizedCollections
 				return value;
 			}
 		}
+
+		/// <summary>
+		/// A snapshot of the values.
+		/// </summary>
+		public IList<TValue> Values
+		{
+			get
+			{
+				lock (_syncRoot)
+				{
+					return new List<TValue>(_dictionary.Values);
+				}
+			}
+		}
+
+		public void Clear()
+		{
+			lock (_syncRoot)
+			{
+				_dictionary.Clear();
+			}
+		}
 	}
 }
