@@ -7,7 +7,6 @@ using System.Security.AccessControl;
 using System.Security.Principal;
 using System.ServiceModel.Channels;
 using Enterprise.Common.Compatibility;
-using Enterprise.Common.Errors;
 using Enterprise.Common.Helpers;
 using JetBrains.Annotations;
 
