@@ -1,6 +1,7 @@
 using System;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
+using Enterprise.Common.Logging.ExecutionContext;
 
 namespace Enterprise.Common.Services.Wcf
 {
@@ -37,6 +38,7 @@ namespace Enterprise.Common.Services.Wcf
 
 			_channelFactory = CreateChannelFactory(serviceType, serviceEndpointDescriber.GetBinding(serviceType), address);
 			_clientSideSecuritySettingsConfigurator.ConfigureClientCredentials(_channelFactory.Credentials);
+			_channelFactory.Endpoint.Behaviors.Add(new PropagadeExecutionContextBehavior());
 
 			_service = CreateChannel(_channelFactory);
 			((ICommunicationObject)_service).Open();
