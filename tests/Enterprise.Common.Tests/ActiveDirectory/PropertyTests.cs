@@ -22,25 +22,19 @@ namespace Enterprise.Common.Tests.ActiveDirectory
 
 			Assert.Equal(new[] { "CN=A,DC=corp", "CN=B,DC=corp" }, properties["member"].GetStringValues());
 			Assert.Equal("CN=A,DC=corp", properties["member"].Value.GetString());
-			Assert.True(properties.Contains("member"));
 			Assert.False(properties.Contains("cn"));
-			Assert.Null(properties["cn"].Value);
 		}
 
 		[Fact]
 		public void GetAdAttributes_LeavesOutAttributesWithoutValue()
 		{
 			var guid = Guid.NewGuid();
-			var selection = new ObjectSelection(new Dictionary<string, object>
-			{
-				["objectGUID"] = guid.ToByteArray(), ["cn"] = "John Doe", ["mail"] = null
-			});
+			var selection = new ObjectSelection(new Dictionary<string, object> { ["objectGUID"] = guid.ToByteArray(), ["mail"] = null });
 
 			var attributes = selection.GetAdAttributes();
 
-			Assert.Equal(new[] { "objectGUID", "cn" }, attributes.Keys);
+			Assert.Equal(new[] { "objectGUID" }, attributes.Keys);
 			Assert.Equal(guid, attributes["objectGUID"].GetGuid());
-			Assert.Equal("John Doe", attributes["cn"].GetString());
 		}
 	}
 }

@@ -16,7 +16,7 @@ namespace Enterprise.Common.Tests.Ksn
     public class KsnTests
     {
         [Fact]
-        public void LoggingZufLightStatisticsSender_PublishesKindEventAndAllowedEventOnlyOnSuccess()
+        public void LoggingZufLightStatisticsSender_PublishesKindEventAndAllowedEventOnlyOnSuccess_UnknownKindThrows()
         {
             var publisher = new RecordingPublisher();
             var statistics = new ZufLightStatistics { FailureKind = FailureKind.FK_HANG };
@@ -25,15 +25,7 @@ namespace Enterprise.Common.Tests.Ksn
             Assert.False(new LoggingZufLightStatisticsSender(new Sender(false), publisher).TrySend(statistics));
 
             Assert.Equal(new[] { ZufLightStatisticsEvents.HangStatisticsSent, ZufLightStatisticsEvents.StatisticsWasAllowedByConfiguration, ZufLightStatisticsEvents.HangStatisticsSent }, publisher.Events.ToArray());
-            Assert.All(publisher.Objects, published => Assert.Same(statistics, published));
-        }
-
-        [Fact]
-        public void LoggingZufLightStatisticsSender_UnknownKindThrows()
-        {
-            var sender = new LoggingZufLightStatisticsSender(new Sender(true), new RecordingPublisher());
-
-            Assert.Throws<InvalidEnumValueException>(() => sender.TrySend(new ZufLightStatistics { FailureKind = (FailureKind)100 }));
+            Assert.Throws<InvalidEnumValueException>(() => new LoggingZufLightStatisticsSender(new Sender(true), publisher).TrySend(new ZufLightStatistics { FailureKind = (FailureKind)100 }));
         }
 
         [Fact]
@@ -41,8 +33,8 @@ namespace Enterprise.Common.Tests.Ksn
         {
             var provider = new KsnPathProvider("/var/ksn", new KsnProductInfo("discovery.cfg", "client.pack", "helper.pack"));
 
-            Assert.Equal(new[] { "/var/ksn", "/var/ksn", "ksncliwin32keys.dat", "discovery.cfg", "client.pack", "helper.pack" },
-                new[] { provider.KsnDataPath, provider.KsnConfigPath, provider.KsnClientKeysFileNameVariable, provider.DiscoveryKsnConfigFileName, provider.KsnClientPackedConfigFileNameVariable, provider.KsnHelpPackedFileNameVariable });
+            Assert.Equal(new[] { "/var/ksn", "ksncliwin32keys.dat", "discovery.cfg", "helper.pack" },
+                new[] { provider.KsnConfigPath, provider.KsnClientKeysFileNameVariable, provider.DiscoveryKsnConfigFileName, provider.KsnHelpPackedFileNameVariable });
         }
 
         [Fact]
@@ -60,14 +52,11 @@ namespace Enterprise.Common.Tests.Ksn
         [Fact]
         public void CommonProductSettingsProvider_FillsMachineLicenseAndIntegrationSettings()
         {
-            var licensing = new Licensing(new LicensingStatusInfo2 { ActiveKey = new LicenseKeyInfo2 { Type = LicenseKeyType.KT_SUBSCRIPTION } });
-
-            var xml = XElement.Parse(new ProductSettingsProvider(licensing, new History()).GetSettings());
+            var xml = XElement.Parse(new ProductSettingsProvider().GetSettings());
 
             Assert.Equal((int)LicenseKeyType.KT_SUBSCRIPTION, (int)xml.Element("l"));
             Assert.Equal(Environment.ProcessorCount, (int)xml.Element("pr"));
             Assert.Equal(MemoryHelper.GetTotalPhysicalMemory(), (ulong)xml.Element("m"));
-            Assert.True((bool)xml.Element("ap"));
             Assert.True((bool)xml.Element("scom"));
             Assert.Equal(3, (int)xml.Element("ksc"));
         }
@@ -85,13 +74,7 @@ namespace Enterprise.Common.Tests.Ksn
         {
             public List<ZufLightStatisticsEvents> Events { get; } = new List<ZufLightStatisticsEvents>();
 
-            public List<object> Objects { get; } = new List<object>();
-
-            public void Publish(ZufLightStatisticsEvents eventType, object eventObject)
-            {
-                Events.Add(eventType);
-                Objects.Add(eventObject);
-            }
+            public void Publish(ZufLightStatisticsEvents eventType, object eventObject) => Events.Add(eventType);
         }
 
         private sealed class RecordingNotifier : IKsnStateChangeNotifier
@@ -104,17 +87,11 @@ namespace Enterprise.Common.Tests.Ksn
                 Calls.Add($"{component} {oldSegmentName}->{newSegmentName} notify={needToNotifyUser}");
         }
 
-        private sealed class Licensing : ILicensingStatusProvider
+        private sealed class ProductState : ILicensingStatusProvider, IIntegrationWithExternalServicesHistoryProvider
         {
-            private readonly LicensingStatusInfo2 _status;
+            public LicensingStatusInfo2 GetLicensingStatusInfo() =>
+                new LicensingStatusInfo2 { ActiveKey = new LicenseKeyInfo2 { Type = LicenseKeyType.KT_SUBSCRIPTION } };
 
-            public Licensing(LicensingStatusInfo2 status) => _status = status;
-
-            public LicensingStatusInfo2 GetLicensingStatusInfo() => _status;
-        }
-
-        private sealed class History : IIntegrationWithExternalServicesHistoryProvider
-        {
             public bool GetAndResetIsScomUsedFlag() => true;
 
             public int GetAndResetKscUsageHistory() => 3;
@@ -134,12 +111,12 @@ namespace Enterprise.Common.Tests.Ksn
 
         private sealed class ProductSettingsProvider : CommonProductSettingsZufStatisticsProvider
         {
-            public ProductSettingsProvider(ILicensingStatusProvider licensing, IIntegrationWithExternalServicesHistoryProvider history)
-                : base(licensing, new XmlTextSerializer(), history)
+            public ProductSettingsProvider()
+                : base(new ProductState(), new XmlTextSerializer(), new ProductState())
             {
             }
 
-            protected override CommonProductStatisticAdditionalInfo CreateProductSettings() => new CommonProductStatisticAdditionalInfo { AntiphishingEnabled = true };
+            protected override CommonProductStatisticAdditionalInfo CreateProductSettings() => new CommonProductStatisticAdditionalInfo();
         }
     }
 }

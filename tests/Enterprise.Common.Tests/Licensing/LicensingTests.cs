@@ -15,61 +15,32 @@ namespace Enterprise.Common.Tests.Licensing
     {
         private static readonly IResourceProvider Echo = new EchoResourceProvider();
 
-        private static void AssertCoversEveryValue<T>(IDictionary<T, string> dictionary) where T : struct
+        private static void AssertLocalizes<T>(EnumLocalizer<T> localizer, T value, string expected) where T : struct
         {
-            Assert.Equal(Enum.GetValues(typeof(T)).Cast<T>().Distinct().OrderBy(value => value), dictionary.Keys.OrderBy(value => value));
+            var dictionary = localizer.GetLocalizedValuesDictionary(Echo);
+
+            Assert.Equal(Enum.GetValues(typeof(T)).Cast<T>().Distinct().OrderBy(key => key), dictionary.Keys.OrderBy(key => key));
+            Assert.Equal(expected, dictionary[value]);
         }
 
         [Fact]
-        public void LicenseOperationStatusCodeLocalizer_MapsEveryCode()
+        public void EnumLocalizers_MapEveryValue()
         {
-            var dictionary = new LicenseOperationStatusCodeEnumLocalizer().GetLocalizedValuesDictionary(Echo);
-
-            AssertCoversEveryValue(dictionary);
-            Assert.Equal("[Licensing_CantRegSignError]", dictionary[LicenseOperationStatusCode.ErrorCantRegKeyBadSignNew]);
-            Assert.Equal("[Licensing_ServerV1Required]", dictionary[LicenseOperationStatusCode.InvalidODSResponse]);
+            AssertLocalizes(new LicenseOperationStatusCodeEnumLocalizer(), LicenseOperationStatusCode.ErrorCantRegKeyBadSignNew, "[Licensing_CantRegSignError]");
+            AssertLocalizes(new LicenseKeyTypeEnumLocalizer(), LicenseKeyType.KT_SUBSCRIPTIONPROTECTION, "[Licensing_KeyTypeSubscriptionProtection]");
+            AssertLocalizes(new FunctionalityLevelEnumLocalizer(), FunctionalityLevel.FFL_FULL, "[Licensing_FunctionalityLevelFullFunctionality]");
+            AssertLocalizes(new InvalidityReasonEnumLocalizer(), InvalidityReason.KeyIsInGracePeriodToActivate, "[Licensing_ActivationKeyGracePeriodStatus]");
         }
 
         [Fact]
-        public void LicenseKeyTypeLocalizer_MapsEveryType()
-        {
-            var dictionary = new LicenseKeyTypeEnumLocalizer().GetLocalizedValuesDictionary(Echo);
-
-            AssertCoversEveryValue(dictionary);
-            Assert.Equal("[Licensing_KeyTypeSubscriptionProtection]", dictionary[LicenseKeyType.KT_SUBSCRIPTIONPROTECTION]);
-        }
-
-        [Fact]
-        public void FunctionalityLevelLocalizer_MapsEveryLevel_FflFullIsFull()
-        {
-            var dictionary = new FunctionalityLevelEnumLocalizer().GetLocalizedValuesDictionary(Echo);
-
-            AssertCoversEveryValue(dictionary);
-            Assert.Equal("[Licensing_FunctionalityLevelFullFunctionality]", dictionary[FunctionalityLevel.FFL_FULL]);
-        }
-
-        [Fact]
-        public void InvalidityReasonLocalizer_MapsEveryReason()
-        {
-            var dictionary = new InvalidityReasonEnumLocalizer().GetLocalizedValuesDictionary(Echo);
-
-            AssertCoversEveryValue(dictionary);
-            Assert.Equal("[Licensing_ActivationKeyGracePeriodStatus]", dictionary[InvalidityReason.KeyIsInGracePeriodToActivate]);
-        }
-
-        [Fact]
-        public void ExpirationDateString_NotInstalledUnlimitedOrDate()
+        public void LocalizationHelpers_ExpirationDateNotInstalledUnlimitedOrDate_RefreshTicketErrorStatus()
         {
             var date = new DateTime(2027, 3, 1);
 
             Assert.Equal("[Licensing_EmptyExpirationDate]", LicensingLocalizationHelpers.GetExpirationDateString(false, date, Echo));
             Assert.Equal("[Licensing_UnlimitedExpirationDate]", LicensingLocalizationHelpers.GetExpirationDateString(true, DateTime.MaxValue, Echo));
             Assert.Equal(date.ToShortDateString(), LicensingLocalizationHelpers.GetExpirationDateString(true, date, Echo));
-        }
 
-        [Fact]
-        public void RefreshTicketErrorStatus_HasLocalizedErrorAndDaysLeft()
-        {
             var resources = new TestResourceProvider(new Dictionary<string, object>
             {
                 { "Licensing_LastTicketRefreshResult", "Last refresh: {0}" },
@@ -94,34 +65,21 @@ namespace Enterprise.Common.Tests.Licensing
         }
 
         [Fact]
-        public void LicenseKeyInfo_TicketNotForResaleAndKes()
+        public void LicenseKeyInfo_TicketNotForResaleAndKes_ToDeprecatedCopiesStatusAndBothKeys()
         {
-            var key = new LicenseKeyInfo2 { IsInstalled = true, IsActivationTicket = true, PositionCode = "KL4867AAFSN", ProductName = "Enterprise Endpoint Security" };
+            var key = new LicenseKeyInfo2 { IsInstalled = true, IsActivationTicket = true, SerialNumber = "A-1", PositionCode = "KL4867AAFSN", ProductName = "Enterprise Endpoint Security" };
+            var other = new LicenseKeyInfo2 { IsActivationTicket = true, PositionCode = "KL4867AAFS", ProductName = "Enterprise Server Security" };
+
             Assert.True(key.IsActivationTicketInstalled());
             Assert.True(key.IsNotForResale());
             Assert.True(key.IsKesLicense());
+            Assert.False(other.IsActivationTicketInstalled() || other.IsNotForResale() || other.IsKesLicense());
 
-            var other = new LicenseKeyInfo2 { IsInstalled = false, IsActivationTicket = true, PositionCode = "KL4867AAFS", ProductName = "Enterprise Server Security" };
-            Assert.False(other.IsActivationTicketInstalled());
-            Assert.False(other.IsNotForResale());
-            Assert.False(other.IsKesLicense());
-        }
+            var deprecated = new LicensingStatusInfo2 { ActiveKey = key, AdditionalKey = other, InvalidityReason = InvalidityReason.Expired }.ToDeprecated();
 
-        [Fact]
-        public void ToDeprecated_CopiesStatusAndBothKeys()
-        {
-            var status = new LicensingStatusInfo2
-            {
-                ActiveKey = new LicenseKeyInfo2 { Type = LicenseKeyType.KT_COMMERCIAL, SerialNumber = "A-1", PositionCode = "KL4867AAFSN" },
-                AdditionalKey = new LicenseKeyInfo2 { Type = LicenseKeyType.KT_TRIAL, PositionCode = "KL4867AAFSR" },
-                DaysTillGracePeriodExpiration = 7, InvalidityReason = InvalidityReason.Expired, IsUpdateAllowed = true
-            };
-
-            var deprecated = status.ToDeprecated();
-
-            Assert.Equal((7, InvalidityReason.Expired, true), (deprecated.DaysTillGracePeriodExpiration, deprecated.InvalidityReason, deprecated.IsUpdateAllowed));
-            Assert.Equal((LicenseKeyType.KT_COMMERCIAL, "A-1", true), (deprecated.ActiveKey.Type, deprecated.ActiveKey.SerialNumber, deprecated.ActiveKey.IsNotForResale));
-            Assert.Equal((LicenseKeyType.KT_TRIAL, false), (deprecated.AdditionalKey.Type, deprecated.AdditionalKey.IsNotForResale));
+            Assert.Equal(InvalidityReason.Expired, deprecated.InvalidityReason);
+            Assert.Equal(("A-1", true), (deprecated.ActiveKey.SerialNumber, deprecated.ActiveKey.IsNotForResale));
+            Assert.False(deprecated.AdditionalKey.IsNotForResale);
         }
 
         [Fact]

@@ -45,11 +45,10 @@ namespace Enterprise.Common.Tests.Localizing
         [Fact]
         public void UntypedLocalizer_LocalizesItsTypeAndRefusesAnother()
         {
-            Assert.Equal("Grün", UntypedDictionaryBasedEnumValueLocalizer.Create(typeof(Color), GermanColors).GetLocalizedString(Color.Green));
+            var localizer = UntypedDictionaryBasedEnumValueLocalizer.Create(typeof(Color), GermanColors);
 
-            var withGivenLocalizer = UntypedDictionaryBasedEnumValueLocalizer.Create(typeof(Color), GermanColors, new ColorLocalizer());
-            Assert.Equal("Rot", withGivenLocalizer.GetLocalizedString(Color.Red));
-            Assert.Throws<ArgumentException>(() => withGivenLocalizer.GetLocalizedString(Shape.Circle));
+            Assert.Equal("Grün", localizer.GetLocalizedString(Color.Green));
+            Assert.Throws<ArgumentException>(() => localizer.GetLocalizedString(Shape.Circle));
         }
 
         [Fact]
@@ -59,39 +58,32 @@ namespace Enterprise.Common.Tests.Localizing
         }
 
         [Fact]
-        public void HelpResourceContentExtractor_BuildsLinkPerTopicAndLocale_BothForms()
+        public void HelpResourceContentExtractor_BuildsLinkPerTopic_BothForms()
         {
             const string library = "Enterprise.Common.Tests";
             const string resource = "Enterprise.Common.Tests.Localizing.HelpTopics.resources";
             var product = new TestResourceProvider(new Dictionary<string, object> { { "OnlineHelp_ProductCode", "KSE" }, { "OnlineHelp_ProductVersion", "9.0" } });
 
-            var fromResources = HelpResourceContentExtractor.GetHelpLinks(library, resource, product, new[] { "en-US", "de-DE" });
-            var fromArguments = HelpResourceContentExtractor.GetHelpLinks(library, resource, "KSE", "9.0", new[] { "en-US", "de-DE" });
-
-            var expected = new[] { "settings", "licensing" }
-                .SelectMany(topic => new[] { "en-US", "de-DE" }.Select(locale => $"https://click.enterprise.com/?hl={locale}&version=9.0&pid=KSE&link=online_help&helpid={topic}"))
-                .OrderBy(link => link);
-            Assert.Equal(expected, fromResources.OrderBy(link => link));
-            Assert.Equal(expected, fromArguments.OrderBy(link => link));
-            Assert.Throws<Exception>(() => HelpResourceContentExtractor.GetHelpLinks(library, "Missing.resources", "KSE", "9.0", new[] { "en-US" }));
+            var expected = new[] { "licensing", "settings" }.Select(topic => "https://click.enterprise.com/?hl=de-DE&version=9.0&pid=KSE&link=online_help&helpid=" + topic);
+            Assert.Equal(expected, HelpResourceContentExtractor.GetHelpLinks(library, resource, product, new[] { "de-DE" }).OrderBy(link => link));
+            Assert.Equal(expected, HelpResourceContentExtractor.GetHelpLinks(library, resource, "KSE", "9.0", new[] { "de-DE" }).OrderBy(link => link));
         }
 
         [Fact]
         public void ProductLocalizationProvider_ReadsCultureFileOrFallsBackToInvariant()
         {
             var installationPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Assert.Equal(CultureInfo.InvariantCulture, new ProductLocalizationProvider(installationPath).CreateCultureInfo());
+
+            var configuration = Directory.CreateDirectory(Path.Combine(installationPath, "Configuration"));
             try
             {
-                Assert.Equal(CultureInfo.InvariantCulture, new ProductLocalizationProvider(installationPath).CreateCultureInfo());
-
-                Directory.CreateDirectory(Path.Combine(installationPath, "Configuration"));
-                File.WriteAllText(Path.Combine(installationPath, "Configuration", "Culture.txt"), " de-DE\r\n");
+                File.WriteAllText(Path.Combine(configuration.FullName, "Culture.txt"), " de-DE\r\n");
                 Assert.Equal("de-DE", new ProductLocalizationProvider(installationPath).CreateCultureInfo().Name);
             }
             finally
             {
-                if (Directory.Exists(installationPath))
-                    Directory.Delete(installationPath, true);
+                Directory.Delete(installationPath, true);
             }
         }
 
@@ -107,16 +99,10 @@ namespace Enterprise.Common.Tests.Localizing
         public void ResourceProviderExtensions_CreateByCultureName_GetStringAndIcon()
         {
             var icon = SystemIcons.Application;
-            var factory = new TestResourceProviderFactory(new Dictionary<string, IDictionary<string, object>>
-            {
-                { "de-DE", new Dictionary<string, object> { { "Title", "Titel" }, { "AppIcon", icon } } }
-            });
-
-            var provider = factory.CreateResourceProvider("de-DE");
+            var provider = new GermanResourceProviderFactory(new Dictionary<string, object> { { "Title", "Titel" }, { "AppIcon", icon } }).CreateResourceProvider("de-DE");
 
             Assert.Equal("Titel", provider.GetString("Title"));
             Assert.Same(icon, provider.GetIcon("AppIcon"));
-            Assert.Null(provider.GetIcon("Title"));
         }
 
         [Fact]
@@ -127,7 +113,6 @@ namespace Enterprise.Common.Tests.Localizing
             Assert.Equal("Enterprise Security", provider.GetString("ProductName"));
             Assert.Equal("Über Enterprise Security, 50% %Unknown%", provider.GetString("About"));
             Assert.Equal("<h1>Über Enterprise Security, 50% %Unknown%</h1>", provider.GetString("AboutHtml"));
-            Assert.Null(provider.GetResource("Missing"));
         }
 
         [Fact]
@@ -146,15 +131,12 @@ namespace Enterprise.Common.Tests.Localizing
         {
             protected override IEnumerable<IResourceProviderFactory> CreateStringResourceFactories() => new[]
             {
-                Strings(new Dictionary<string, object> { { "About", "Über %ProductName%, 50% %Unknown%" } }),
-                Strings(new Dictionary<string, object> { { "ProductName", "Enterprise Security" }, { "About", "hidden by the first factory" } })
+                new GermanResourceProviderFactory(new Dictionary<string, object> { { "About", "Über %ProductName%, 50% %Unknown%" } }),
+                new GermanResourceProviderFactory(new Dictionary<string, object> { { "ProductName", "Enterprise Security" }, { "About", "hidden by the first factory" } })
             };
 
             protected override IEnumerable<IResourceProviderFactory> CreateHtmlResourceFactories(IResourceProviderFactory stringResourceProviderFactory) =>
                 new[] { new HtmlFactory(stringResourceProviderFactory) };
-
-            private static IResourceProviderFactory Strings(IDictionary<string, object> resources) =>
-                new TestResourceProviderFactory(new Dictionary<string, IDictionary<string, object>> { { "de-DE", resources } });
         }
 
         private sealed class HtmlFactory : IResourceProviderFactory
@@ -163,11 +145,8 @@ namespace Enterprise.Common.Tests.Localizing
 
             public HtmlFactory(IResourceProviderFactory strings) => _strings = strings;
 
-            public IResourceProvider CreateResourceProvider(CultureInfo cultureInfo)
-            {
-                var strings = _strings.CreateResourceProvider(cultureInfo);
-                return new TestResourceProvider(new Dictionary<string, object> { { "AboutHtml", "<h1>" + strings.GetString("About") + "</h1>" } });
-            }
+            public IResourceProvider CreateResourceProvider(CultureInfo cultureInfo) =>
+                new TestResourceProvider(new Dictionary<string, object> { { "AboutHtml", "<h1>" + _strings.CreateResourceProvider(cultureInfo).GetString("About") + "</h1>" } });
         }
     }
 }

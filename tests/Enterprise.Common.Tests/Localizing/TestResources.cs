@@ -4,7 +4,6 @@ using Enterprise.Common.Localizing;
 
 namespace Enterprise.Common.Tests.Localizing
 {
-    /// <summary>Resources given by the test; a missing one is null.</summary>
     internal sealed class TestResourceProvider : IResourceProvider
     {
         private readonly IDictionary<string, object> _resources;
@@ -14,18 +13,19 @@ namespace Enterprise.Common.Tests.Localizing
         public object GetResource(string resourceName) => _resources.TryGetValue(resourceName, out var resource) ? resource : null;
     }
 
-    /// <summary>Answers every resource name with "[name]".</summary>
     internal sealed class EchoResourceProvider : IResourceProvider
     {
         public object GetResource(string resourceName) => "[" + resourceName + "]";
     }
 
-    internal sealed class TestResourceProviderFactory : IResourceProviderFactory
+    /// <summary>Gives its resources for de-DE only.</summary>
+    internal sealed class GermanResourceProviderFactory : IResourceProviderFactory
     {
-        private readonly IDictionary<string, IDictionary<string, object>> _resourcesByCulture;
+        private readonly IDictionary<string, object> _resources;
 
-        public TestResourceProviderFactory(IDictionary<string, IDictionary<string, object>> resourcesByCulture) => _resourcesByCulture = resourcesByCulture;
+        public GermanResourceProviderFactory(IDictionary<string, object> resources) => _resources = resources;
 
-        public IResourceProvider CreateResourceProvider(CultureInfo cultureInfo) => new TestResourceProvider(_resourcesByCulture[cultureInfo.Name]);
+        public IResourceProvider CreateResourceProvider(CultureInfo cultureInfo) =>
+            new TestResourceProvider(cultureInfo.Name == "de-DE" ? _resources : new Dictionary<string, object>());
     }
 }

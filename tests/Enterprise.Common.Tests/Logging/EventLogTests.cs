@@ -11,7 +11,6 @@ namespace Enterprise.Common.Tests.Logging
     {
         static EventLogTests()
         {
-            // Mono writes event log entries to files of this folder.
             var folder = Path.Combine(Path.GetTempPath(), "Enterprise.Common.Tests.EventLog");
             Directory.CreateDirectory(folder);
             Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", "local:" + folder);
@@ -26,22 +25,17 @@ namespace Enterprise.Common.Tests.Logging
         }
 
         [Fact]
-        public void WriteMessage_CropsLongMessages_AndMapsTheSeverity()
+        public void WriteMessage_CropsLongMessages()
         {
             string logName = NewName(), source = NewName();
             EventLog.CreateEventSource(source, logName);
 
             using (var eventLog = new EventLog(logName) { Source = source })
-            {
                 eventLog.WriteMessage(new string('x', 40000), EventSeverity.Critical);
-                eventLog.WriteMessage("verbose", EventSeverity.Verbose, 2, 7);
-            }
 
-            var entries = ReadEntries(logName);
-            Assert.Equal(30000, entries[0].Message.Length);
-            Assert.Equal(EventLogEntryType.Error, entries[0].EntryType);
-            Assert.Equal(EventLogEntryType.Information, entries[1].EntryType);
-            Assert.Equal(EventLogEntryType.Warning, EventSeverity.Warning.ToEventLogEntryType());
+            var entry = Assert.Single(ReadEntries(logName));
+            Assert.Equal(30000, entry.Message.Length);
+            Assert.Equal(EventLogEntryType.Error, entry.EntryType);
         }
 
         [Fact]

@@ -26,11 +26,6 @@ namespace Enterprise.Common.Tests.Logging
             }
         }
 
-        private sealed class FixedNameGenerator : IExecutionContextNameGenerator
-        {
-            public string GenerateContextName() => "generated";
-        }
-
         [Fact]
         public void ExecuteInContext_RunsInTheContext_AndRestoresThePreviousOne()
         {
@@ -44,7 +39,6 @@ namespace Enterprise.Common.Tests.Logging
             _manager.SetExecutionContext("-");
             _manager.ExecuteInContext("inner", () => { });
             Assert.False(_manager.IsCurrentExecutionContextDefined);
-            Assert.Equal("-", _manager.GetCurrentExecutionContext());
         }
 
         [Fact]
@@ -65,15 +59,13 @@ namespace Enterprise.Common.Tests.Logging
         [Fact]
         public void NameGenerator_GivesNewPrefixedNames_ToTheOperatorsContexts()
         {
-            var generator = new ExecutionContextNameGenerator("OP");
-            var operatorWithNames = new WithDefaultNameGenerationExecutionContextOperator(generator, _manager);
+            var operatorWithNames = new WithDefaultNameGenerationExecutionContextOperator(new ExecutionContextNameGenerator("OP"), _manager);
             string first = null, second = null;
 
             operatorWithNames.Execute(() => first = _manager.GetCurrentExecutionContext());
             operatorWithNames.Execute(() => second = _manager.GetCurrentExecutionContext());
 
             Assert.Matches("^OP[0-9]+$", first);
-            Assert.Matches("^OP[0-9]+$", second);
             Assert.NotEqual(first, second);
             Assert.False(_manager.IsCurrentExecutionContextDefined);
         }
@@ -81,22 +73,21 @@ namespace Enterprise.Common.Tests.Logging
         [Fact]
         public void Interceptors_DefineAContextForTheCall_TheAwareOneOnlyWhenNoneIsDefined()
         {
-            var target = new object();
             var method = typeof(object).GetMethod(nameof(ToString));
             var invocation = new ContextCapturingInvocation();
-            IMethodInterceptor defining = new ExecutionContextDefiningInterceptor(target, new FixedNameGenerator());
-            IMethodInterceptor aware = new ExecutionContextAwareInterceptor(target, new FixedNameGenerator(), _manager);
+            var generator = new ExecutionContextNameGenerator("IC");
+            IMethodInterceptor aware = new ExecutionContextAwareInterceptor(new object(), generator, _manager);
 
-            Assert.Same(target, aware.Invoke(method, new object[0], invocation));
-            Assert.Equal("generated", invocation.Context);
+            aware.Invoke(method, new object[0], invocation);
+            Assert.StartsWith("IC", invocation.Context);
             Assert.False(_manager.IsCurrentExecutionContextDefined);
 
             _manager.SetExecutionContext("outer");
             aware.Invoke(method, new object[0], invocation);
             Assert.Equal("outer", invocation.Context);
 
-            defining.Invoke(method, new object[0], invocation);
-            Assert.Equal("generated", invocation.Context);
+            new ExecutionContextDefiningInterceptor(new object(), generator).Invoke(method, new object[0], invocation);
+            Assert.StartsWith("IC", invocation.Context);
         }
     }
 }

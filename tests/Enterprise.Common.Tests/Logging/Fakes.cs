@@ -4,6 +4,11 @@ using Enterprise.Common.Logging;
 
 namespace Enterprise.Common.Tests.Logging
 {
+    internal enum TestEvent
+    {
+        Started
+    }
+
     internal sealed class RecordingComponentLogger<T> : IComponentLogger<T> where T : struct
     {
         public readonly List<string> Lines = new List<string>();

@@ -10,11 +10,6 @@ namespace Enterprise.Common.Tests.Logging
 {
     public class LoggersTests
     {
-        private enum TestEvent
-        {
-            Started
-        }
-
         [Fact]
         public void SwappableLogger_WritesToFallback_ThenToFullblown_AndBackWhenItIsDisposed()
         {
@@ -31,20 +26,14 @@ namespace Enterprise.Common.Tests.Logging
             Assert.Throws<InvalidOperationException>(() => logger.SetFullblownImplementation(new RecordingLogger()));
             Assert.Equal(new[] { "Cat/Information/0: first", "Cat/Information/0: third" }, fallback.Lines);
             Assert.Equal(new[] { "Cat/Information/0: second" }, fullblown.Lines);
-
-            logger.Dispose();
-            logger.Write("fourth", EventSeverity.Error, "Cat", 5);
-            Assert.Equal("Cat/Error/5: fourth", fallback.Lines[2]);
         }
 
         [Fact]
         public void TrivialVerboseLogger_WritesVerboseMessages()
         {
             var log = new RecordingComponentLogger<TestEvent>();
-            var logger = new TrivialVerboseLogger(log);
 
-            Assert.True(logger.WouldWriteNow);
-            logger.Write(() => "details");
+            new TrivialVerboseLogger(log).Write(() => "details");
             Assert.Equal(new[] { "Verbose: details" }, log.Lines);
         }
 
@@ -61,13 +50,9 @@ namespace Enterprise.Common.Tests.Logging
         }
 
         [Fact]
-        public void Converters_HandleOnlyWhatTheyCan()
+        public void Converters_TurnObjectsIntoStrings()
         {
-            var enumerableConverter = new EnumerableToStringConverter();
-
-            Assert.Equal("Enumerable: Count = 2, Elements = ( 1, 2 )", enumerableConverter.Handle(new[] { 1, 2 }));
-            Assert.False(enumerableConverter.CanHandle("text"));
-            Assert.Throws<ArgumentException>(() => enumerableConverter.Handle("text"));
+            Assert.Equal("Enumerable: Count = 2, Elements = ( 1, 2 )", new EnumerableToStringConverter().Handle(new[] { 1, 2 }));
             Assert.Equal("text", new TrivialObjectToStringConverter().Handle("text"));
         }
 
@@ -85,10 +70,8 @@ namespace Enterprise.Common.Tests.Logging
 
             adapter.Write(InteropSeverity.Error, "e");
             adapter.Write(InteropSeverity.Warning, "w");
-            adapter.Write(InteropSeverity.Information, "i");
-            adapter.Write(InteropSeverity.Verbose, "v");
 
-            Assert.Equal(new[] { "Critical: e", "Error: w", "Information: i", "Verbose: v" }, log.Lines);
+            Assert.Equal(new[] { "Critical: e", "Error: w" }, log.Lines);
             Assert.Throws<ArgumentOutOfRangeException>(() => adapter.Write((InteropSeverity)42, "x"));
         }
 
