@@ -71,7 +71,7 @@ namespace Enterprise.Common.Tests.Core
         }
 
         [Fact]
-        public void TempFilesCollector_DeletesCollectedFilesAndLogsFailures()
+        public void TempFilesCollector_DeletesTheCollectedFilesThatExist()
         {
             Directory.CreateDirectory(_baseFolder);
             var file = Path.Combine(_baseFolder, "a.tmp");
