@@ -1,6 +1,4 @@
 using System;
-using System.ServiceModel;
-using System.ServiceModel.Description;
 using Enterprise.Common.Logging.ExecutionContext;
 using Enterprise.Common.Services;
 using Enterprise.Common.Services.Wcf;
@@ -9,16 +7,6 @@ using Xunit;
 
 namespace Enterprise.Common.Tests.Wcf
 {
-	[ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple)]
-	public sealed class ExecutionContextService : IExecutionContextGetter
-	{
-		private readonly ExecutionContextManager _manager = new ExecutionContextManager();
-
-		public bool IsCurrentExecutionContextDefined => _manager.IsCurrentExecutionContextDefined;
-
-		public string GetCurrentExecutionContext() => _manager.GetCurrentExecutionContext();
-	}
-
 	public sealed class ExecutionContextPropagationTests
 	{
 		private sealed class StoringJobExecuter : IDelayedJobExecuter
@@ -40,10 +28,7 @@ namespace Enterprise.Common.Tests.Wcf
 
 		private static WcfTestHost HostWithPropagation()
 		{
-			// the service side gets the same (internal) behaviour that the client wrappers add
-			var behavior = (IEndpointBehavior)Activator.CreateInstance(
-				typeof(ExecutionContextManager).Assembly.GetType("Enterprise.Common.Logging.ExecutionContext.PropagadeExecutionContextBehavior"), true);
-			return new WcfTestHost(typeof(IExecutionContextGetter), new ExecutionContextService(), false, behavior);
+			return new WcfTestHost(typeof(IExecutionContextGetter), typeof(ExecutionContextManager), false, new PropagadeExecutionContextBehavior());
 		}
 
 		[Fact]

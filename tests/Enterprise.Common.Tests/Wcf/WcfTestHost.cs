@@ -51,7 +51,7 @@ namespace Enterprise.Common.Tests.Wcf
 
 		public void Open()
 		{
-			_host = new ServiceHost(_service);
+			_host = _service is Type serviceType ? new ServiceHost(serviceType) : new ServiceHost(_service);
 			var endpoint = _host.AddServiceEndpoint(_contract, Binding, Address);
 			foreach (var behavior in _behaviors)
 			{

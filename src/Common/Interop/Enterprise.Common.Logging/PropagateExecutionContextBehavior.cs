@@ -7,7 +7,7 @@ using Enterprise.Common.Services;
 namespace Enterprise.Common.Logging.ExecutionContext
 {
     [NullIsOkForMembers]
-    internal sealed class PropagadeExecutionContextBehavior : IEndpointBehavior
+    public sealed class PropagadeExecutionContextBehavior : IEndpointBehavior
     {
         private readonly IExecutionContextManager _executionContextManager;
         private const string ExecutionContextHeaderName = "EXECUTION_CONTEXT";
