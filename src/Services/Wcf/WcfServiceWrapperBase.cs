@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using Enterprise.Common.Logging.ExecutionContext;
@@ -41,6 +42,12 @@ namespace Enterprise.Common.Services.Wcf
 			_channelFactory.Endpoint.Behaviors.Add(new PropagadeExecutionContextBehavior());
 
 			_service = CreateChannel(_channelFactory);
+			var serviceTimeout = serviceType.GetCustomAttribute<ServiceTimeoutAttribute>();
+			if (serviceTimeout != null)
+			{
+				((IContextChannel)_service).OperationTimeout = serviceTimeout.Timeout;
+			}
+
 			((ICommunicationObject)_service).Open();
 		}
 

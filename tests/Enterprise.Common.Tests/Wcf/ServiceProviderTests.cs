@@ -1,10 +1,24 @@
+using System;
 using System.ServiceModel;
+using System.Threading;
 using Enterprise.Common.Services;
 using Enterprise.Common.Services.Wcf;
 using Xunit;
 
 namespace Enterprise.Common.Tests.Wcf
 {
+	[ServiceContract, ServiceTimeout(1)]
+	public interface ISlowService
+	{
+		[OperationContract]
+		void Wait();
+	}
+
+	public sealed class SlowService : ISlowService
+	{
+		public void Wait() => Thread.Sleep(2500);
+	}
+
 	public sealed class ServiceProviderTests
 	{
 		[Fact]
@@ -20,6 +34,16 @@ namespace Enterprise.Common.Tests.Wcf
 
 				provider.Dispose();
 				Assert.Equal(CommunicationState.Closed, ((ICommunicationObject)service).State);
+			}
+		}
+
+		[Fact]
+		public void ServiceTimeoutOfTheContract_LimitsTheCall()
+		{
+			using (var host = new WcfTestHost(typeof(ISlowService), typeof(SlowService), true))
+			using (var provider = new LocalServiceProvider(host))
+			{
+				Assert.Throws<TimeoutException>(() => provider.GetService<ISlowService>().Wait());
 			}
 		}
 	}
