@@ -13,7 +13,8 @@ namespace Enterprise.Common.ActiveDirectory
 			{
 				var properties = IPGlobalProperties.GetIPGlobalProperties();
 
-				return string.IsNullOrEmpty(properties.DomainName)
+				// on Linux the domain is the NIS domain name, "(none)" when none is set
+				return string.IsNullOrEmpty(properties.DomainName) || properties.DomainName == "(none)"
 					? properties.HostName
 					: properties.HostName + "." + properties.DomainName;
 			}
