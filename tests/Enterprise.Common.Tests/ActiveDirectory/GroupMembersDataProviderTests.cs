@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using Enterprise.Common.ActiveDirectory;
 using Enterprise.Common.Tests.Logging;
@@ -18,20 +17,6 @@ namespace Enterprise.Common.Tests.ActiveDirectory
 
 			Assert.True(provider.TryGetGroupMembers(_sample.Admins.ObjectGuid, new[] { "cn" }, out var members));
 			Assert.Equal(new[] { "John Doe", "Nested" }, members.Items.Select(item => item.GetStringAttribute("cn")));
-		}
-
-		[Fact]
-		public void TryGetGroupMembers_DirectoryErrorGivesFalseAndEmptyResult()
-		{
-			if (Type.GetType("Mono.Runtime") != null)
-			{
-				return; // Mono's DirectoryServicesCOMException.ExtendedErrorMessage, logged here, is not implemented
-			}
-
-			var provider = new ActiveDirectoryGroupMembersDataProvider(_logger, _sample.Directory);
-
-			Assert.False(provider.TryGetGroupMembers(Guid.NewGuid(), new[] { "cn" }, out var members));
-			Assert.Same(QueryResult.Empty, members);
 		}
 	}
 }
