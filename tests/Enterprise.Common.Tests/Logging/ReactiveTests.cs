@@ -123,6 +123,9 @@ namespace Enterprise.Common.Tests.Logging
             Assert.Equal("Component::Message({\"Name\":\"name\"})", message.ToString());
             Assert.Equal("other", ((Payload)serializedObject.Value).Name);
             Assert.Equal(42, new ParametrizedContract("System.Int32, System.Private.CoreLib", "42").Parameter);
+            Assert.Equal("x", ((List<Payload>)new ParametrizedContract(new List<Payload> { new Payload("x") }.GetType().AssemblyQualifiedName, "[{\"Name\":\"x\"}]").Parameter)[0].Name);
+            Assert.Throws<SerializationException>(() => new ParametrizedContract(typeof(System.Net.WebClient).AssemblyQualifiedName, "{}").Parameter);
+            Assert.Throws<SerializationException>(() => new SerializedObject(null) { ParameterType = typeof(System.Net.WebClient).AssemblyQualifiedName, SerializedParameter = "{}" }.Value);
         }
 
         [Fact]

@@ -44,7 +44,7 @@ namespace Enterprise.Common.Logging.Reactive
             if (SerializedParameter.IsNullOrWhiteSpace() || ParameterType.IsNullOrWhiteSpace())
                 return null;
 
-            return JsonConvert.DeserializeObject(SerializedParameter, Type.GetType(ParameterType, true), new JsonSerializerSettings { ContractResolver = new PrivateMembersJsonResolver(), ConstructorHandling = ConstructorHandling.AllowNonPublicDefaultConstructor });
+            return JsonConvert.DeserializeObject(SerializedParameter, ParametrizedContract.GetParameterType(ParameterType), new JsonSerializerSettings { ContractResolver = new PrivateMembersJsonResolver(), ConstructorHandling = ConstructorHandling.AllowNonPublicDefaultConstructor });
         }
     }
 }

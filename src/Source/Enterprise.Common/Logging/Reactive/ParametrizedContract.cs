@@ -1,6 +1,7 @@
 #region Using Directives
 
 using System;
+using System.Linq;
 using System.Runtime.Serialization;
 using Enterprise.Common.ExtensionAlgorithms;
 using Enterprise.Common.Collections;
@@ -91,7 +92,7 @@ namespace Enterprise.Common.Logging.Reactive
             string currentAssemblyQualifiedName = ParameterType.Contains(DotNetCompatibleSerializationBinder.CoreLibAssembly) ? ParameterType.Replace(DotNetCompatibleSerializationBinder.CoreLibAssembly, DotNetCompatibleSerializationBinder.MscorlibAssembly) : ParameterType; 
             var parameter = JsonConvert.DeserializeObject
                 (SerializedParameter,
-                 Type.GetType(currentAssemblyQualifiedName, true),
+                 GetParameterType(currentAssemblyQualifiedName),
 
                     // ConstructorHandling = ConstructorHandling.AllowNonPublicDefaultConstructor is set to avoid errors on deserialization of types without default constructor:
                     // Unable to find a constructor to use for type Tmt.Common.Utils.SupportInformation.SupportFile`2[OfflineRunner.Ieq.Events.IEqLogRequestedEvent,System.Byte[]]. 
@@ -100,6 +101,40 @@ namespace Enterprise.Common.Logging.Reactive
                     new JsonSerializerSettings { ContractResolver = new PrivateMembersJsonResolver(), ConstructorHandling = ConstructorHandling.AllowNonPublicDefaultConstructor, SerializationBinder = new DotNetCompatibleSerializationBinder() }); 
 
             return parameter;
+        }
+
+        /// <summary>
+        /// The type that a message names for its parameter. Only plain values (primitives, strings, enums, dates, guids), types of the
+        /// application's own assemblies, and arrays, nullables and generic collections of these are read: the framework's other types are
+        /// refused, so that a message can't have them made and filled.
+        /// </summary>
+        internal static Type GetParameterType(string assemblyQualifiedName)
+        {
+            var type = Type.GetType(assemblyQualifiedName, true);
+            if (!IsParameterType(type))
+            {
+                throw new SerializationException("A parameter of type " + type + " is not read from a message.");
+            }
+
+            return type;
+        }
+
+        private static bool IsParameterType(Type type)
+        {
+            if (type.HasElementType)
+            {
+                return IsParameterType(type.GetElementType());
+            }
+
+            var isApplicationType = !type.Assembly.GlobalAssemblyCache && type.Assembly != typeof(object).Assembly;
+            if (type.IsGenericType)
+            {
+                return (isApplicationType || type.GetGenericTypeDefinition() == typeof(Nullable<>) || type.Namespace == "System.Collections.Generic")
+                       && type.GetGenericArguments().All(IsParameterType);
+            }
+
+            return isApplicationType || type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal)
+                   || type == typeof(DateTime) || type == typeof(DateTimeOffset) || type == typeof(TimeSpan) || type == typeof(Guid);
         }
     }
 }
