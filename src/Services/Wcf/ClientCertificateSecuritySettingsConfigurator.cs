@@ -15,7 +15,7 @@ namespace Enterprise.Common.Services.Wcf
 		{
 			_clientCertificateThumbprint = clientCertificateThumbprint;
 			_serviceCertificateSubjectName = serviceCertificateSubjectName;
-			ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, errors) => errors == SslPolicyErrors.None || IsServiceCertificate(certificate);
+			ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, errors) => errors == SslPolicyErrors.None || errors == SslPolicyErrors.RemoteCertificateNameMismatch && IsServiceCertificate(certificate);
 		}
 
 		public void ConfigureClientCredentials(ClientCredentials clientCredentials)
@@ -30,7 +30,7 @@ namespace Enterprise.Common.Services.Wcf
 			clientCredentials
 				.ServiceCertificate
 				.Authentication
-				.CertificateValidationMode = X509CertificateValidationMode.None;
+				.CertificateValidationMode = X509CertificateValidationMode.PeerOrChainTrust;
 		}
 
 		public EndpointIdentity GetEndpointIdentity(string endpointAddress)

@@ -55,11 +55,12 @@ namespace Enterprise.Common.Tests.Wcf
 					configurator.ConfigureClientCredentials(credentials);
 
 					Assert.Equal(certificate.Certificate.Thumbprint, credentials.ClientCertificate.Certificate.Thumbprint);
-					Assert.Equal(X509CertificateValidationMode.None, credentials.ServiceCertificate.Authentication.CertificateValidationMode);
+					Assert.Equal(X509CertificateValidationMode.PeerOrChainTrust, credentials.ServiceCertificate.Authentication.CertificateValidationMode);
 					Assert.Equal(TestCertificate.DnsName, configurator.GetEndpointIdentity("net.tcp://host/service").IdentityClaim.Resource);
 
 					var validate = ServicePointManager.ServerCertificateValidationCallback;
-					Assert.True(validate(this, certificate.Certificate, null, SslPolicyErrors.RemoteCertificateChainErrors));
+					Assert.True(validate(this, certificate.Certificate, null, SslPolicyErrors.RemoteCertificateNameMismatch));
+					Assert.False(validate(this, certificate.Certificate, null, SslPolicyErrors.RemoteCertificateChainErrors));
 					Assert.True(validate(this, null, null, SslPolicyErrors.None));
 					Assert.False(validate(this, null, null, SslPolicyErrors.RemoteCertificateChainErrors));
 					new ClientCertificateSecuritySettingsConfigurator(certificate.Certificate.Thumbprint, "other.test");
