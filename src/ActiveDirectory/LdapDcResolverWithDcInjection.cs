@@ -33,8 +33,10 @@ namespace Enterprise.Common.ActiveDirectory
 				return true;
 			}
 
+			// A path of a server alone (LDAP://dc.corp) names no object: every object's path holds "=", but RootDSE's
 			var match = Pattern.Match(path);
-			if (!match.Success || match.Groups["server"].Success)
+			var objectPath = GetGroupValue(match, "path");
+			if (!match.Success || match.Groups["server"].Success || !objectPath.Contains("=") && !objectPath.EqualsIgnoreCase("RootDSE"))
 			{
 				resolvedPath = string.Empty;
 				return false;

@@ -13,6 +13,7 @@ namespace Enterprise.Common.Tests.ActiveDirectory
 		[InlineData("dc1.corp", "GC:", true, "GC://dc1.corp")]
 		[InlineData("dc1.corp", "LDAP://CN=John Doe,DC=corp", true, "LDAP://dc1.corp/CN=John Doe,DC=corp")]
 		[InlineData("dc1.corp", "LDAP://dc2.corp/CN=John Doe,DC=corp", false, "LDAP://dc2.corp/CN=John Doe,DC=corp")]
+		[InlineData("dc1.corp", "LDAP://dc2.corp", false, "LDAP://dc2.corp")]
 		public void LdapDcResolverWithConfiguredDc_PutsDcIntoPathsWithoutServer(string dc, string path, bool resolved, string expected)
 		{
 			Assert.Equal(resolved, new LdapDcResolverWithConfiguredDc(dc).TryResolveDc(path, out var result));
