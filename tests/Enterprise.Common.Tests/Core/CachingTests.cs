@@ -37,7 +37,7 @@ namespace Enterprise.Common.Tests.Core
         }
 
         [Fact]
-        public void CachedValueProvider_WithCatchExceptions_KeepsOldItemWhenRecreationFails()
+        public async Task CachedValueProvider_WithCatchExceptions_KeepsOldItemWhenRecreationFails()
         {
             var fail = false;
             Exception caught = null;
@@ -49,6 +49,16 @@ namespace Enterprise.Common.Tests.Core
             fail = true;
             Assert.Equal("value", provider.GetValue());
             Assert.IsType<InvalidOperationException>(caught);
+
+            fail = false;
+            var items = CachedValueProviderFactory.CreateItemProvider(() => fail ? throw new InvalidOperationException() : new Item(), item => !fail, catchExceptions: true);
+            var asyncItems = CachedValueProviderFactory.CreateAsyncItemProvider(() => fail ? Task.FromException<Item>(new InvalidOperationException()) : Task.FromResult(new Item()), item => item, catchExceptions: true);
+            items.GetValue();
+            await asyncItems.GetValueAsync();
+            fail = true;
+            asyncItems.Reset();
+            Assert.False(items.GetValue().IsDisposed);
+            Assert.False((await asyncItems.GetValueAsync()).IsDisposed);
 
             var throwing = CachedValueProviderFactory.CreateItemProvider<string>(() => throw new InvalidOperationException());
             Assert.Throws<InvalidOperationException>(() => throwing.GetValue());

@@ -99,16 +99,18 @@ namespace Enterprise.Common.Utilities
                     {
                         if (!itemCreated)
                         {
+                            var newItem = createItem();
                             item.DisposeIfDisposable();
-                            item = createItem();
+                            item = newItem;
                             itemCreated = true;
                             itemChanged = true;
                         }
                         else if (!checkItem(item))
                         {
                             itemCreated = false;
+                            var newItem = createItem();
                             item.DisposeIfDisposable();
-                            item = createItem();
+                            item = newItem;
                             itemCreated = true;
                             itemChanged = true;
                         }
@@ -221,16 +223,18 @@ namespace Enterprise.Common.Utilities
                 {
                     if (!itemCreated)
                     {
+                        var newItem = await createItemAsync();
                         item.DisposeIfDisposable();
-                        item = await createItemAsync();
+                        item = newItem;
                         itemCreated = true;
                         newItemCreated = true;
                     }
                     else if (!checkItem(item))
                     {
                         itemCreated = false;
+                        var newItem = await createItemAsync();
                         item.DisposeIfDisposable();
-                        item = await createItemAsync();
+                        item = newItem;
                         itemCreated = true;
                         newItemCreated = true;
                     }
