@@ -33,7 +33,7 @@ namespace Enterprise.Common.LiteContainer
 
 			if (File.Exists(overrideXmlFilePath))
 			{
-				_applicationContext = ParametrizedContextFactory.CreateApplicationContext(null, "file://" + xmlFileName, 
+				_applicationContext = ParametrizedContextFactory.CreateApplicationContext(null, "file://" + overrideXmlFilePath, 
 					"csObjectProvider", new SpringObjectProvider(this));
 				logger.WriteInformation("XmlOverridableLiteContainer " + xmlFileName + " enabled");
 			    this._logger = logger;
