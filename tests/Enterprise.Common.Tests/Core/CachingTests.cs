@@ -91,6 +91,13 @@ namespace Enterprise.Common.Tests.Core
                 Assert.True(cache.IsEmpty());
                 Assert.Equal("c", cache.GetOrAdd("key", () => "c"));
             }
+            var item = new Item();
+            using (var cache = new SlidingExpirableTypedMemoryCache<Item>(TimeSpan.FromMinutes(1)))
+            {
+                cache.GetOrAdd("key", () => item);
+                cache.Remove("key");
+            }
+            Assert.True(item.IsDisposed);
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Caching;
+using Enterprise.Common.Threading;
 
 namespace Enterprise.Common.Utilities
 {
@@ -12,7 +13,14 @@ namespace Enterprise.Common.Utilities
             _itemCachePolicy = new CacheItemPolicy
             {
                 SlidingExpiration = slidingExpiration,
-                RemovedCallback = args => args.CacheItem.DisposeIfDisposable()
+                RemovedCallback = args =>
+                {
+                    var cachedValue = (RecoverableLazy<TItem>)args.CacheItem.Value;
+                    if (cachedValue.IsValueCreated)
+                    {
+                        cachedValue.Value.DisposeIfDisposable();
+                    }
+                }
             };
         }
 
