@@ -56,9 +56,13 @@ namespace Enterprise.Common.Services.Wcf
 
 		private static void ModifyAllowPipeAccessPermission(PipeSecurity security, PipeAccessRule accessRule, Func<PipeAccessRights, PipeAccessRights> modify)
 		{
-			var newAccessRule = new PipeAccessRule(accessRule.IdentityReference, modify(accessRule.PipeAccessRights), AccessControlType.Allow);
+			// an account left with no rights loses its rule: a rule of no rights can't be made
+			var newRights = modify(accessRule.PipeAccessRights);
 			security.RemoveAccessRuleSpecific(accessRule);
-			security.SetAccessRule(newAccessRule);
+			if (newRights != 0)
+			{
+				security.SetAccessRule(new PipeAccessRule(accessRule.IdentityReference, newRights, AccessControlType.Allow));
+			}
 		}
 
 		private readonly Uri _pipeUri;
