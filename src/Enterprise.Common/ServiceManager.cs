@@ -50,12 +50,14 @@ namespace Enterprise.Common
 		public void ChangeServiceStartupType(ServiceStartupType startupType)
 		{
 			var escapedServiceName = _serviceName == null ? null : _serviceName.Replace("\"", "\\\"");
-			var sc = new Process
+			using (var sc = new Process
 			{
 				StartInfo = { FileName = "sc", Arguments = "config \"" + escapedServiceName + "\" start= " + EnumDescription.TryGet(startupType), CreateNoWindow = true, UseShellExecute = false}
-			};
-			sc.Start();
-			sc.WaitForExit();
+			})
+			{
+				sc.Start();
+				sc.WaitForExit();
+			}
 		}
 
 		public bool TryGetServiceAccountLogin(out string serviceAccountLogin)

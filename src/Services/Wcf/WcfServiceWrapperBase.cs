@@ -48,7 +48,15 @@ namespace Enterprise.Common.Services.Wcf
 				((IContextChannel)_service).OperationTimeout = serviceTimeout.Timeout;
 			}
 
-			((ICommunicationObject)_service).Open();
+			try
+			{
+				((ICommunicationObject)_service).Open();
+			}
+			catch
+			{
+				Dispose();
+				throw;
+			}
 		}
 
 		protected abstract TChannelFactory CreateChannelFactory(Type serviceType, Binding binding, EndpointAddress address);

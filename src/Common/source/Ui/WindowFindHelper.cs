@@ -13,9 +13,14 @@ namespace Enterprise.Common.Ui
         /// </summary>
         public static NativeWindow Find(string processName, string windowTitle)
         {
-            var windowHandle = Process.GetProcessesByName(processName)
+            var processes = Process.GetProcessesByName(processName);
+            var windowHandle = processes
                 .Select(process => process.MainWindowTitle == windowTitle ? process.MainWindowHandle : IntPtr.Zero)
                 .FirstOrDefault(handle => handle != IntPtr.Zero);
+            foreach (var process in processes)
+            {
+                process.Dispose();
+            }
 
             if (windowHandle == IntPtr.Zero)
             {

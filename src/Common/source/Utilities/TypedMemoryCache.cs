@@ -24,7 +24,7 @@ namespace Enterprise.Common.Utilities
                 return previousCachedValue.Value;
             }
             
-            return ((RecoverableLazy<TItem>)_cache[key]).Value;
+            return newCachedValue.Value;
         }
 
         public void Remove(string key)

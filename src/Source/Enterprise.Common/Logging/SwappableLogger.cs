@@ -74,18 +74,21 @@ namespace Enterprise.Common.Logging
 
         public void SetFullblownImplementation(ILogger logger)
         {
-            switch (_state)
+            lock (_syncRoot)
             {
-                default:
-                    return;
-                case State.Initial:
-                    _fullblownLogger = logger;
-                    _state = State.Fullblown;
-                    break;
-                case State.Fullblown:
-                    throw new InvalidOperationException("already provided fullblown implementation");
-                case State.Disposed:
-                    throw new ObjectDisposedException(GetType().ToString());
+                switch (_state)
+                {
+                    default:
+                        return;
+                    case State.Initial:
+                        _fullblownLogger = logger;
+                        _state = State.Fullblown;
+                        break;
+                    case State.Fullblown:
+                        throw new InvalidOperationException("already provided fullblown implementation");
+                    case State.Disposed:
+                        throw new ObjectDisposedException(GetType().ToString());
+                }
             }
         }
 
@@ -94,7 +97,8 @@ namespace Enterprise.Common.Logging
         #region Data
 
         private ILogger _fullblownLogger;
-        private State _state;
+        private volatile State _state;
+        private readonly object _syncRoot = new object();
         private readonly ILogger _fallbackLogger;
 
         #endregion

@@ -22,7 +22,7 @@ namespace Enterprise.Common
 			{
 				return string.Empty;
 			}
-			return url.StartsWith(HttpSchema, StringComparison.OrdinalIgnoreCase) ? url.Replace(HttpSchema, string.Empty) : url;
+			return url.StartsWith(HttpSchema, StringComparison.OrdinalIgnoreCase) ? url.Substring(HttpSchema.Length) : url;
 		}
 
 		public static bool IsWellFormedUri([NullIsOk] this string url, UriKind kind)
