@@ -40,7 +40,7 @@ namespace Enterprise.Common.Tests.Wcf
 		[Fact]
 		public void ServiceTimeoutOfTheContract_LimitsTheCall()
 		{
-			using (var host = new WcfTestHost(typeof(ISlowService), typeof(SlowService), true))
+			using (var host = new WcfTestHost(typeof(ISlowService), typeof(SlowService), false))
 			using (var provider = new LocalServiceProvider(host))
 			{
 				Assert.Throws<TimeoutException>(() => provider.GetService<ISlowService>().Wait());
