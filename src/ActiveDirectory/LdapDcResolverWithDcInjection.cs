@@ -42,7 +42,7 @@ namespace Enterprise.Common.ActiveDirectory
 				return false;
 			}
 
-			resolvedPath = GetGroupValue(match, "schema") + DcName + "/" + GetGroupValue(match, "path");
+			resolvedPath = GetGroupValue(match, "schema") + DcName + "/" + objectPath;
 			return true;
 		}
 
