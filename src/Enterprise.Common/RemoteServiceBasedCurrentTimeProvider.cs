@@ -7,7 +7,7 @@ namespace Enterprise.Common
 {
 	public sealed class RemoteServiceBasedCurrentTimeProvider : CurrentTimeProvider, IDisposable
 	{
-		private readonly IServiceTimeProvider _remoteTimeController;
+		private readonly IServiceTimeProvider _remoteTimeProvider;
 		private readonly LocalServiceProvider _remoteProvider;
 		private DateTime _lastResult;
 		private bool _isInitialized;
@@ -15,14 +15,14 @@ namespace Enterprise.Common
 		public RemoteServiceBasedCurrentTimeProvider(IWcfServiceEndpointDescriber endpointDescriber)
 		{
 			_remoteProvider = new LocalServiceProvider(endpointDescriber);
-			_remoteTimeController = _remoteProvider.GetService<IServiceTimeProvider>();
+			_remoteTimeProvider = _remoteProvider.GetService<IServiceTimeProvider>();
 		}
 
 		public override DateTime GetCurrentUtcTime()
 		{
 			try
 			{
-				_lastResult = _remoteTimeController.GetCurrentUtcTime();
+				_lastResult = _remoteTimeProvider.GetCurrentUtcTime();
 				_isInitialized = true;
 			}
 			catch (CommunicationException)
@@ -37,8 +37,8 @@ namespace Enterprise.Common
 
 		public override DateTime ToInternalTime(DateTime externalTime)
 		{
-			TimeSpan timeSpan = _remoteTimeController.GetCurrentUtcTime().Subtract(DateTime.UtcNow);
-			return externalTime.Add(timeSpan);
+			TimeSpan remoteTimeOffset = _remoteTimeProvider.GetCurrentUtcTime().Subtract(DateTime.UtcNow);
+			return externalTime.Add(remoteTimeOffset);
 		}
 
 		public void Dispose()

@@ -63,9 +63,9 @@ namespace Enterprise.Common
 		public bool TryGetServiceAccountLogin(out string serviceAccountLogin)
 		{
 			//Cycle: http://stackoverflow.com/a/9865782/997273
-			var toServicesClass = new System.Management.ManagementClass("Win32_Service") { Options = { UseAmendedQualifiers = true } };
+			var serviceClass = new System.Management.ManagementClass("Win32_Service") { Options = { UseAmendedQualifiers = true } };
 			IEnumerable<System.Management.ManagementObject> services = Algorithm
-				.ConvertAll(toServicesClass.GetInstances(), item => (System.Management.ManagementObject)item);
+				.ConvertAll(serviceClass.GetInstances(), item => (System.Management.ManagementObject)item);
 			var productService = services.FirstOrDefault(service => service.GetPropertyValue("Name").ToString() == _serviceName);
 			Guard.CheckTrue(productService != null, "productServiceObject");
 			if (Equals(productService, null))

@@ -93,13 +93,13 @@ namespace Enterprise.Common.Logging
                 var aggregateException = exception as AggregateException;
                 if (aggregateException != null)
                 {
-                    var aggregateMinimum = aggregateException.Flatten().InnerExceptions.Select(innerException => innerException.GetType().GetCustomAttribute<ExceptionDefaultLoggingSettingsAttribute>()).ToArray();
+                    var innerExceptionAttributes = aggregateException.Flatten().InnerExceptions.Select(innerException => innerException.GetType().GetCustomAttribute<ExceptionDefaultLoggingSettingsAttribute>()).ToArray();
 
-                    if (aggregateMinimum.All(attribute => attribute != null))
+                    if (innerExceptionAttributes.All(attribute => attribute != null))
                     {
                         return new ExceptionLoggingSettings(
-                            aggregateMinimum.Select(attribute => attribute.Severity).Min(),
-                            aggregateMinimum.All(attribute => attribute.DoLogOnlyMessage));
+                            innerExceptionAttributes.Select(attribute => attribute.Severity).Min(),
+                            innerExceptionAttributes.All(attribute => attribute.DoLogOnlyMessage));
                     }
                 }
             }

@@ -26,9 +26,8 @@ namespace Enterprise.Common.Logging
 
         protected override string GuardedHandle(object item)
         {
-            var array = ((IEnumerable)item).Cast<object>().ToArray();
-            var joinedArrayToString = array.JoinToString(", ", 10240);
-            return string.Format("Enumerable: Count = {0}, Elements = ( {1} )", array.Length, joinedArrayToString);
+            var elements = ((IEnumerable)item).Cast<object>().ToArray();
+            return string.Format("Enumerable: Count = {0}, Elements = ( {1} )", elements.Length, elements.JoinToString(", ", 10240));
         }
     }
 }

@@ -32,10 +32,9 @@ namespace Enterprise.Common.Logging.Reactive
         private static object WaitEventCore(IEventWaiter eventWaiter, IEnumerable<ReactiveTestsEventDescriptor> eventDescriptors, TimeSpan timeout, bool ignoreErrors = false)
         {
             var descriptorsArray = eventDescriptors.ToArray();
-            ReactiveTestsEvent r;
-            Guard.CheckTrue(eventWaiter.WaitEvent(new EventWaitingParameters(descriptorsArray, timeout, ignoreErrors), out r), "Event waiting timeout: " + descriptorsArray.JoinToString(","));
-            Guard.CheckTrue(r.EventSeverity != EventSeverity.Error, "Error received: " + r);
-            return r.Parameter;
+            Guard.CheckTrue(eventWaiter.WaitEvent(new EventWaitingParameters(descriptorsArray, timeout, ignoreErrors), out var receivedEvent), "Event waiting timeout: " + descriptorsArray.JoinToString(","));
+            Guard.CheckTrue(receivedEvent.EventSeverity != EventSeverity.Error, "Error received: " + receivedEvent);
+            return receivedEvent.Parameter;
         }
         #endregion
     }

@@ -11,15 +11,15 @@ namespace Enterprise.Common.Logging.Reactive
     {
         public static void ExecuteUsingContext(this IExecutionContextManager contextManager, string context, Action action, bool appendContext = false, bool uniqueContext = false)
         {
-            var context1 = contextManager.GetCurrentExecutionContext();
-            var context2 = uniqueContext ? string.Format("{0} - {1}", context, Guid.NewGuid()) : context;
+            var previousContext = contextManager.GetCurrentExecutionContext();
+            var newContext = uniqueContext ? string.Format("{0} - {1}", context, Guid.NewGuid()) : context;
             if (appendContext)
             {
-                contextManager.SetExecutionContext(context1 + "-" +context2 );
+                contextManager.SetExecutionContext(previousContext + "-" +newContext );
             }
             else
             {
-                contextManager.SetExecutionContext(context2);
+                contextManager.SetExecutionContext(newContext);
             }
 
             try
@@ -28,7 +28,7 @@ namespace Enterprise.Common.Logging.Reactive
             }
             finally
             {
-                contextManager.SetExecutionContext(context1);
+                contextManager.SetExecutionContext(previousContext);
             }
         }
     }

@@ -97,14 +97,14 @@ namespace Enterprise.Common.Services.Wcf
 
 				protected override void CallDirectTargetMethod(ILGenerator il, MethodInfo interfaceMethod)
 				{
-					var objectLocal = il.DeclareLocal(typeof(object));
+					var targetLocal = il.DeclareLocal(typeof(object));
 					il.Emit(OpCodes.Ldnull);
-					il.Emit(OpCodes.Stloc, objectLocal);
+					il.Emit(OpCodes.Stloc, targetLocal);
 					il.BeginExceptionBlock();
 
 					PushTarget(il);
-					il.Emit(OpCodes.Stloc, objectLocal);
-					il.Emit(OpCodes.Ldloc, objectLocal);
+					il.Emit(OpCodes.Stloc, targetLocal);
+					il.Emit(OpCodes.Ldloc, targetLocal);
 					il.Emit(OpCodes.Castclass, interfaceMethod.DeclaringType);
 
 					var args = interfaceMethod.GetParameters();
@@ -125,12 +125,12 @@ namespace Enterprise.Common.Services.Wcf
 
 					il.BeginFinallyBlock();
 					var label = il.DefineLabel();
-					il.Emit(OpCodes.Ldloc, objectLocal);
+					il.Emit(OpCodes.Ldloc, targetLocal);
 					il.Emit(OpCodes.Brfalse, label);
 
 					il.Emit(OpCodes.Ldarg_0);
 					il.Emit(OpCodes.Ldfld, _finalizeFieldBuilder);
-					il.Emit(OpCodes.Ldloc, objectLocal);
+					il.Emit(OpCodes.Ldloc, targetLocal);
 					il.EmitCall(OpCodes.Callvirt, InvokeForAction, null);
 					il.MarkLabel(label);
 
