@@ -7,7 +7,7 @@ namespace Enterprise.Common.LiteContainer.Internal
 	[Concurrent]
 	internal sealed class FirstAccessTimeSavingObjectProvider : IObjectProvider
 	{
-		private const long ZeroTime = -9223372036854775808L;
+		private const long ZeroTime = long.MinValue;
 		private long _firstAccessTime = ZeroTime;
 		private readonly IObjectProvider _wrappedObjectProvider;
 

@@ -24,7 +24,7 @@ namespace Enterprise.Common.Logging.Reactive
         {
             if (_executionContextGetter.IsCurrentExecutionContextDefined)
             {
-                eventToRise.EventDescriptor.Attributes.Add(new ReactiveTestsEventAttribute("EXCT", _executionContextGetter.GetCurrentExecutionContext()));
+                eventToRise.EventDescriptor.Attributes.Add(new ReactiveTestsEventAttribute(ReactiveTestsEventDescriptorFactory.ExecutionContextAttributeName, _executionContextGetter.GetCurrentExecutionContext()));
             }
 
             _eventRiser.RiseEvent(eventToRise);

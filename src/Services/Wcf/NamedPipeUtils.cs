@@ -16,7 +16,7 @@ namespace Enterprise.Common.Services.Wcf
 
 		static NamedPipeUtils()
 		{
-			PipeConnectionInitiatorType = Type.GetType("System.ServiceModel.Channels.PipeConnectionInitiator, System.ServiceModel, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089");
+			PipeConnectionInitiatorType = Type.GetType("System.ServiceModel.Channels.PipeConnectionInitiator, " + ServiceModelAssemblyName);
 			Guard.CheckTrue(PipeConnectionInitiatorType != null, "Can not find type PipeConnectionInitiatorType or assembly " + ServiceModelAssemblyName);
 		}
 
