@@ -49,7 +49,7 @@ namespace Enterprise.Common.ActiveDirectory
 		private static string GetGroupValue(Match match, string groupName)
 		{
 			var group = match.Groups[groupName];
-			return @group.Success ? @group.Value : string.Empty;
+			return group.Success ? group.Value : string.Empty;
 		}
 
 		public string DcName { get; protected set; }

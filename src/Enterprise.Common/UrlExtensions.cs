@@ -32,9 +32,7 @@ namespace Enterprise.Common
 
 		public static string EscapeUriString(string stringToEscape)
 		{
-			Uri uri;
-			var isAbsoluteUri = Uri.TryCreate(stringToEscape, UriKind.Absolute, out uri);
-			if (!isAbsoluteUri)
+			if (!Uri.TryCreate(stringToEscape, UriKind.Absolute, out var uri))
 			{
 				return EscapeRelativeUriString(stringToEscape);
 			}

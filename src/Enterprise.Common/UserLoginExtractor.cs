@@ -10,8 +10,7 @@ namespace Enterprise.Common
 		/// </summary>
 		public static string GetWcfUserLogin()
 		{
-			var userLogin = ServiceSecurityContext.Current?.WindowsIdentity.Name ?? string.Empty;
-			return userLogin;
+			return ServiceSecurityContext.Current?.WindowsIdentity.Name ?? string.Empty;
 		}
 
 		/// <summary>

@@ -3,7 +3,6 @@ using Enterprise.Common.Licensing;
 using Enterprise.Common.XmlSerialization;
 using Enterprise.Eka.Interfaces.Licensing;
 using System;
-using Enterprise.Common.Ksn;
 using System.Xml.Serialization;
 
 namespace Enterprise.Common.Ksn
@@ -61,7 +60,7 @@ namespace Enterprise.Common.Ksn
             additionalInfo.ProcessorCount = Environment.ProcessorCount;
             additionalInfo.BaseLicenseKeyType = (int)BaseLicensingStatusProvider.GetLicensingStatusInfo().ActiveKey.Type;
             additionalInfo.IsScomUsed = _integrationWithExternalServicesHistoryProvider.GetAndResetIsScomUsedFlag();
-            additionalInfo.KscUsageFlag = (int)_integrationWithExternalServicesHistoryProvider.GetAndResetKscUsageHistory();
+            additionalInfo.KscUsageFlag = _integrationWithExternalServicesHistoryProvider.GetAndResetKscUsageHistory();
 
             return additionalInfo;
         }

@@ -11,9 +11,7 @@ namespace Enterprise.Common.Localizing
 
         public DictionaryBasedEnumValueLocalizer(IDictionary<T, string> localizationMap)
         {
-            var enums = Enum.GetNames(typeof(T));
-            var count = enums.Length;
-            Guard.CheckTrue(localizationMap.Count == count, $"Enum localizer dictionary contains invalid number of items for {typeof(T).FullName} enum type");
+            Guard.CheckTrue(localizationMap.Count == Enum.GetNames(typeof(T)).Length, $"Enum localizer dictionary contains invalid number of items for {typeof(T).FullName} enum type");
 
             _localizationMap = localizationMap;
         }

@@ -22,8 +22,7 @@ namespace Enterprise.Common.Logging
 
         protected override string GuardedHandle(object item)
         {
-            var value = item.ToString();
-            return value;
+            return item.ToString();
         }
     }
 }

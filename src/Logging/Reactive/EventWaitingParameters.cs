@@ -24,7 +24,6 @@ namespace Enterprise.Common.Logging.Reactive
             EventDescriptors = eventDescriptors;
             Timeout = timeout;
             IgnoreErrors = ignoreErrors;
-            EventWaitingRequestId = eventWaitingRequestId;
         }
 
         #endregion

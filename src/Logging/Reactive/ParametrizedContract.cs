@@ -5,7 +5,6 @@ using System.Linq;
 using System.Runtime.Serialization;
 using Enterprise.Common.ExtensionAlgorithms;
 using Enterprise.Common.Collections;
-using Enterprise.Common.Logging.Reactive;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 
@@ -90,7 +89,7 @@ namespace Enterprise.Common.Logging.Reactive
 
             // https://docs.microsoft.com/en-us/dotnet/api/system.type.assemblyqualifiedname?view=netframework-4.7.1.  Microsoft conversion breaks compatibility with .Net 4
             string currentAssemblyQualifiedName = ParameterType.Contains(DotNetCompatibleSerializationBinder.CoreLibAssembly) ? ParameterType.Replace(DotNetCompatibleSerializationBinder.CoreLibAssembly, DotNetCompatibleSerializationBinder.MscorlibAssembly) : ParameterType; 
-            var parameter = JsonConvert.DeserializeObject
+            return JsonConvert.DeserializeObject
                 (SerializedParameter,
                  GetParameterType(currentAssemblyQualifiedName),
 
@@ -99,8 +98,6 @@ namespace Enterprise.Common.Logging.Reactive
                     // A class should either have a default constructor, one constructor with arguments or a constructor marked with the JsonConstructor attribute.
                     // Path ''
                     new JsonSerializerSettings { ContractResolver = new PrivateMembersJsonResolver(), ConstructorHandling = ConstructorHandling.AllowNonPublicDefaultConstructor, SerializationBinder = new DotNetCompatibleSerializationBinder() }); 
-
-            return parameter;
         }
 
         /// <summary>

@@ -23,7 +23,7 @@ namespace Enterprise.Common.Logging.Reactive
         public void Write(EventSeverity severity, string eventMessage)
         {
             _productLogger.LogReactiveEvent(severity, eventMessage, severity == EventSeverity.Verbose);
-            ((IComponentLogger)_reactiveTestsLogger).Write(severity, eventMessage);
+            _reactiveTestsLogger.Write(severity, eventMessage);
         }
     }
 }
